@@ -1,0 +1,4 @@
+/// <summary>
+/// Container type bound to Data.Root.
+/// </summary>
+public class Root : DataContainer<Data.Root> { }
