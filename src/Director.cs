@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Facebook.Unity;
-using PriveLio.Context;
 using PriveLio.Store;
 
 public class Director : MonoBehaviour
@@ -126,7 +125,7 @@ public class Director : MonoBehaviour
 		// hidden in the paid case.
 		if (!(UncleBill.IsRich || Wallet.GetItemCount("adfree") > 0))
 		{
-            AdManager.Run(AdPlot.MAIN);
+            Context.AdManager.Run(AdPlot.MAIN);
         }
 		else
 		{
@@ -134,10 +133,10 @@ public class Director : MonoBehaviour
 				BannerAnchor.BannerActive = false;
 		}
 
-        if (BMPlatform.isFirstRun)
+        if (Context.BMPlatform.isFirstRun)
         {
             // On a first run the interstitial is held off for 180 seconds.
-            AdManager.SkipInterstitial(180f);
+            Context.AdManager.SkipInterstitial(180f);
         }
 
 		if (PriveLio.Platform.CheckAndFixedFirebase)
@@ -151,12 +150,12 @@ public class Director : MonoBehaviour
 
 		// DailyReward is neither started nor shown on a first run; the popup also needs the
 		// tutorial marked done.
-		if (!BMPlatform.isFirstRun)
+		if (!Context.BMPlatform.isFirstRun)
 		{
 			DailyReward.KickOff();
 		}
 
-		if (!BMPlatform.isFirstRun)
+		if (!Context.BMPlatform.isFirstRun)
 		{
 			if (DailyReward.IsAvailableReceiveToday() && PlayerPrefs.GetInt("TutoDone") == 1)
 			{
@@ -173,7 +172,7 @@ public class Director : MonoBehaviour
 	{
 		if (UncleBill.IsRich || Wallet.GetItemCount("adfree") > 0)
 		{
-			AdManager.Stop();
+			Context.AdManager.Stop();
 		}
 	}
 

@@ -65,7 +65,7 @@ public class PackageHandler : MonoBehaviour
             info.unlockLevelNumber = p.unlockLevelNumber;
             info.packCategory = p.packCategory;
             if (p.color != null)
-                info.color = p.color.Equals("brown") ? PACK_COLOR.BROWN : p.color.Equals("yellow") ? PACK_COLOR.YELLOW : p.color.Equals("pink") ? PACK_COLOR.PINK : p.color.Equals("purple") ? PACK_COLOR.PURPLE : p.color.Equals("red") ? PACK_COLOR.RED : PACK_COLOR.BLUE;
+                info.color = p.color.Equals("brown") ? PACK_COLOR.brown : p.color.Equals("yellow") ? PACK_COLOR.yellow : p.color.Equals("pink") ? PACK_COLOR.pink : p.color.Equals("purple") ? PACK_COLOR.purple : p.color.Equals("red") ? PACK_COLOR.red : PACK_COLOR.blue;
 
             // A null category counts as BASIC; any name other than BASIC or BONUS goes to premium.
             if (info.packCategory == null || info.packCategory.Equals("BASIC"))

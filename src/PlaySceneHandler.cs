@@ -1,5 +1,4 @@
 using PriveLio;
-using PriveLio.Context;
 using PriveLio.Localization;
 using PriveLio.Store;
 using PriveLio.Store.Discrete;
@@ -622,7 +621,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 	{
 		bool isAvailable = RewardManager.IsVideoAvailable () && RewardManager.Check("Daily5");
 		// On first run a player who already holds hints gets no reward video.
-		if (BMPlatform.isFirstRun && Wallet.GetItemCount("hint") > 0)
+		if (Context.BMPlatform.isFirstRun && Wallet.GetItemCount("hint") > 0)
 			isAvailable = false;
 
 		// 리워드 버튼 색상 조정
@@ -636,7 +635,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 
 		// When the daily reward limit is used up, the timer counts down to the next local
 		// midnight.
-		bool showTimer = !RewardManager.Check("Daily5") && !BMPlatform.isFirstRun;
+		bool showTimer = !RewardManager.Check("Daily5") && !Context.BMPlatform.isFirstRun;
 		rewardTimer.gameObject.SetActive(showTimer);
 		if(showTimer) {
 			rewardTimer.Set(DateTime.Now.Date.AddDays(1), null);

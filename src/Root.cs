@@ -1,4 +1,4 @@
 /// <summary>
 /// Container type bound to Data.Root.
 /// </summary>
-public class Root : DataContainer<Data.Root> { }
+namespace DataBinding { public class Root : DataContainer<Data.Root> { } }

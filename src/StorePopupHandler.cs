@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 
 using PriveLio;
+using Store = PriveLio.Store;
 
 public enum AXIS { X, Y, XY }
 public enum DIR { NULL, LEFT, RIGHT, UP, DOWN }

@@ -80,7 +80,7 @@ public enum MessengerMode
 /// <summary>
 /// 각 피스 타입에 대한 열거형
 /// </summary>
-public enum EPiece { DEFAULT, HORIZONAL, VERTICAL, DOT }
+public enum EPiece { DEFAULT, HORIZONAL, VERTICAL, DOT, UP_LEFT, UP_RIGHT, DOWN_RIGHT }
 
 /// <summary>
 /// MAX_LOCALE equals the number of locales before it (5) and is not a locale itself.
