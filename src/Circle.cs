@@ -38,7 +38,6 @@ public class Circle : BMRecycler
 		if (Logic.tileIndexOnMouse == -1)
 			return;
 
-		// First throws if no tile has the index, so the null check below never matches.
 		clickedT = Board.tileList.First(t => t.index == Logic.tileIndexOnMouse);
 
 		colorIdx = clickedT == null ? -1 : clickedT.ColorIdx;

@@ -418,8 +418,6 @@ public class LevelGeneratorUtil : MonoBehaviour
             for (int i = 0; i < flows.Count; i++)
             {
                 int flowNum = randomOrder[i];
-                // First throws when nothing matches, so a flow with no candidate aborts the whole
-                // call. The null check below never fires, and a flow can also match itself.
                 var targetFlow = flows.First(flow => IsHoleNear(flow, flows[flowNum]) && IsNotNearOthers(flow, flows[flowNum]));
                 if (targetFlow != null)
                 {

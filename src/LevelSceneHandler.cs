@@ -73,7 +73,7 @@ public class LevelSceneHandler : MonoBehaviour, IGameScene, IScrollLevel, IScrol
         // Assumes pageCount never exceeds the five configured pages, or customPages[i] runs out of
         // range.
         for (int i = 0; i < pageCount; i++) {
-            LevelPage lp = scrollArea.GetComponent<tk2dUIScrollPage>().customPages[i].GetComponent<LevelPage>();
+            LevelPage lp = pager.customPages[i].GetComponent<LevelPage>();
             pageList.Add(lp);
             lp.Init(i, this.pack);
         }

@@ -46,7 +46,7 @@ public class Logic : MonoBehaviour
 
     int prevSavedColorIdx = -1;
 
-    DateTime prevClickTime = default(DateTime);
+    float prevClickTime = -1f;
 
     public Action OnDidDown;
     public Action OnDidDrag;
@@ -718,13 +718,13 @@ public class Logic : MonoBehaviour
 
     bool DoubleClickTile()
     {
-        TimeSpan diff = DateTime.Now - prevClickTime;
+        float diff = Time.time - prevClickTime;
 
-        prevClickTime = DateTime.Now;
+        prevClickTime = Time.time;
 
         // The click time is updated on every press. Three quick taps therefore count as two double
         // taps, and only presses less than 250 ms apart qualify.
-        return diff.TotalMilliseconds < 250;
+        return diff < 0.25f;
     }
 
     void DoubleClick(Tile thisT)

@@ -218,7 +218,6 @@ public class MainSceneHandler : MonoBehaviour, IGameScene
 
     private Data.Package GetPromotionPack()
     {
-        // First throws if no pack matches, which would abort OnEnterScene before RefreshUI.
         return DataContainer<Data.Root>.Data.packs.ToList().First(
 
             pack => 

@@ -10,7 +10,7 @@ public class NoticePopupHandler : MonoBehaviour, IPopupWnd
 	/// <summary>
 	/// Registered messages, keyed by string. The popup param must be one of these keys.
 	/// </summary>
-	public static List<NoticePopupInfo> NoticePopupInfoList = new List<NoticePopupInfo>();
+	public static List<NoticePopupInfo> NoticePopupInfoList = NoticePopupInfo.Registered();
 
 	[SerializeField] tk2dTextMesh title, shadow, contents;
 	[SerializeField] tk2dTextMesh OKLabel, YesLabel, NoLabel;

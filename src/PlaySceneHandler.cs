@@ -325,7 +325,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 		if(status == PLAYSCENE_STATUS.DAILY)
 			DailyPuzzleLevelManager.SetIsCleared (DailyPuzzle.TheDate, levelIdx + 1);
 		else
-			DataUtil.SaveClearInfo(CurrentLevel);
+			SaveDataHandler.SaveCleared(packIdx, levelIdx);
 
 		DWATTHelper.logEvent("usedResetCount", CurrentPack.name + "_" + levelIdx, usedResetCountInLevel);
 		DWATTHelper.endStageEvent(clear: true);

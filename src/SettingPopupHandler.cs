@@ -32,8 +32,8 @@ public class SettingPopupHandler : MonoBehaviour, IPopupWnd
 		BGMSpr.spriteName = BMSoundHelper.EnableBGM ? "icn_sound" : "icn_sound_off";
 		NotiSpr.spriteName = Player.EnableNoti ? "icn_noti" : "icon_noti_off";
 
-		// The decoration shows only while the saved theme is DEFAULT.
-		if (DataContainer<Data.Root>.Data.savedata.record.theme == THEME.DEFAULT)
+		// The decoration shows unless the saved theme is the basic one (DEFAULT), as on every other screen.
+		if (DataContainer<Data.Root>.Data.savedata.record.theme != THEME.DEFAULT)
 			xmasDeco.Show(DataContainer<Data.Root>.Data.savedata.record.theme);
 		else
 			xmasDeco.Hide();

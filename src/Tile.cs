@@ -88,6 +88,17 @@ public class Tile : BMRecycler
 		RefreshPipe();
     }
 
+	/// <summary>
+	/// The neighbour on that side, or null past the board's edge or on a block.
+	/// </summary>
+	public Tile GetNear(DIR dir)
+	{
+		int x = index % Board.maxX + (dir == DIR.RIGHT ? 1 : dir == DIR.LEFT ? -1 : 0);
+		int y = index / Board.maxX + (dir == DIR.DOWN ? 1 : dir == DIR.UP ? -1 : 0);
+		if (x < 0 || y < 0 || x >= Board.maxX || y >= Board.maxY) return null;
+		return TileUtil.GetTile(x + y * Board.maxX);
+	}
+
     public void RefreshWall()
     {
         wall.Refresh(this);

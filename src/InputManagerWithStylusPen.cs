@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Pointer hub (mouse, touch or stylus): raises onMouseDown when the button goes down, onMousePress
+/// every frame it is held, onMouseDrag while held and the pointer moved, onMouseUp when it comes
+/// up. Its component runs on the scene manager's hidden object.
+/// </summary>
+public class InputManagerWithStylusPen : MonoBehaviour
+{
+	public static Action onMouseDown;
+	public static Action onMouseDrag;
+	public static Action onMousePress;
+	public static Action onMouseUp;
+
+	Vector3 lastPos;
+
+	void Update()
+	{
+		Vector3 pos = Input.mousePosition;
+		if (Input.GetMouseButtonDown(0))
+		{
+			lastPos = pos;
+			onMouseDown?.Invoke();
+		}
+		else if (Input.GetMouseButton(0))
+		{
+			if (pos != lastPos)
+				onMouseDrag?.Invoke();
+			lastPos = pos;
+		}
+		if (Input.GetMouseButton(0))
+			onMousePress?.Invoke();
+		if (Input.GetMouseButtonUp(0))
+			onMouseUp?.Invoke();
+	}
+}

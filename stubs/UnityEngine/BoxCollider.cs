@@ -1,0 +1,9 @@
+// Stand-in for Unity's BoxCollider: a collider that keeps its box.
+namespace UnityEngine
+{
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+	}
+}

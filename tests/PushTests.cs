@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using PriveLio;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class PushTests
+{
+	static PushHandler NewHandler(string title)
+	{
+		var push = new GameObject(title).AddComponent<PushHandler>();
+		push.title = title;
+		push.messageList = new List<string> { "a", "b" };
+		push.dayListAfterInstall = new List<int>();
+		push.dayListAfterLastPlay = new List<int>();
+		push.specificDates = new List<string>();
+		push.sendingHour = 10;
+		return push;
+	}
+
+	[Fact]
+	public void HandlerDatesFollowInstallDayWeekdaysAndMonthDays()
+	{
+		GameHarness.Start();
+		var push = NewHandler("dates");
+		push.dayListAfterInstall.AddRange(new[] { 1, 3 });
+		push.specificDates.Add("2030-01-02");
+		var install = Profile.InstallTime.Date;
+		Assert.Equal(new[] { install.AddDays(1).AddHours(10), install.AddDays(3).AddHours(10), new DateTime(2030, 1, 2, 10, 0, 0) }, push.GetDateList());
+
+		push.dayListAfterInstall.Clear();
+		push.specificDates.Clear();
+		push.monday = true;
+		push.date15 = true;
+		var expected = Enumerable.Range(0, 30).Select(i => DateTime.Now.Date.AddDays(i)).Where(d => d.DayOfWeek == DayOfWeek.Monday || d.Day == 15);
+		Assert.Equal(expected.OrderBy(d => d), push.GetDateList().OrderBy(d => d));
+	}
+
+	[Fact]
+	public void RegisterAllSchedulesComingDatesAndUnRegisterAllCancels()
+	{
+		GameHarness.Start();
+		var push = NewHandler("coming");
+		push.dayListAfterLastPlay.AddRange(new[] { 2, 1, 1 });
+		push.specificDates.Add("2000-01-01");
+		PushManager.RegisterAll();
+		var mine = LocalNotification.Scheduled.Where(n => n.Title == "coming").ToList();
+		Assert.Equal(new[] { DateTime.Today.AddDays(1).AddHours(10), DateTime.Today.AddDays(2).AddHours(10) }, mine.Select(n => n.When));
+		Assert.Equal(new[] { "a", "b" }, mine.Select(n => n.Text));
+		PushManager.UnRegisterAll();
+		Assert.DoesNotContain(LocalNotification.Scheduled, n => n.Title == "coming");
+	}
+
+	[Fact]
+	public void LocalTicketIsGrantedOnce()
+	{
+		GameHarness.Start();
+		string dir = Path.Combine(Path.GetTempPath(), "pushtests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Assets", "Resources"));
+		File.WriteAllText(Path.Combine(dir, "Assets", "Resources", "tickets.txt"), "t1," + Profile.ADID.ToUpper() + ",hint,7\n");
+		int hints = Wallet.GetItemCount("hint");
+		string root = Directory.GetCurrentDirectory();
+		Directory.SetCurrentDirectory(dir);
+		try
+		{
+			new GameObject("tickets1").AddComponent<LocalTicketManager>();
+			GameHarness.Wait(0.1f);
+			Assert.Equal(hints + 7, Wallet.GetItemCount("hint"));
+			new GameObject("tickets2").AddComponent<LocalTicketManager>();
+			GameHarness.Wait(0.1f);
+			Assert.Equal(hints + 7, Wallet.GetItemCount("hint"));
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(root);
+			Directory.Delete(dir, true);
+		}
+	}
+}
