@@ -28,7 +28,10 @@ public class Board : MonoBehaviour
 	public void Load(Transform tileRoot, Data.Level _level)
 	{
 		level = _level;
-		placed.ForEach(t => { if (t != null) BMPool.ReleaseItem(t.gameObject); });
+		// Released last tile first, so the pool hands each cell the tile it had (the one under the pointer
+		// keeps its index).
+		for (int i = placed.Count - 1; i >= 0; i--)
+			if (placed[i] != null) BMPool.ReleaseItem(placed[i].gameObject);
 		placed.Clear();
 		tileList = new List<Tile>();
 		maxX = level.width;

@@ -12,6 +12,7 @@ public class DailyPuzzleDay : BMRecycler
     [SerializeField]
     GameObject choose;
 
+    [NonSerialized]
     public DailyPuzzleSceneHandler dailyPuzzleScene;
     [NonSerialized]
     public int day;

@@ -24,7 +24,7 @@ public class DailyPuzzlePlayButton : MonoBehaviour
 	/// Plays the chosen day's first level. packIdx only has to be a real pack other than the
 	/// tutorial (0); PlaySceneHandler reads the levels from DailyPuzzle.Pack.
 	/// </summary>
-	public void Play()
+	void OnClick(tk2dUIItem item)
 	{
 		if (IsNotYet)
 			return;

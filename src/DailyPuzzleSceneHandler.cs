@@ -41,11 +41,6 @@ public class DailyPuzzleSceneHandler : MonoBehaviour, IGameScene
 		playBtn.Refresh();
 	}
 
-	void OnClickPlay()
-	{
-		playBtn.Play();
-	}
-
 	void OnEscape()
 	{
 		BMSoundHelper.Play("button_back", false, 1f);

@@ -55,7 +55,7 @@ public class DataContainer<T> where T : class
 		string dir = "Assets/Data/text/" + postfix + "/";
 		if (File.Exists(dir + "packs.txt"))
 			return dir;
-		// A/B 데이터셋이 없으면 MASTER를 쓴다.
+		// A data set (A/B) without its own folder uses MASTER.
 		Debug.LogWarning("No data in " + dir + ", MASTER is used");
 		return "Assets/Data/text/MASTER/";
 	}

@@ -1,7 +1,14 @@
-using System;
 using UnityEngine;
 
+/// <summary>The editor's message line: shows a text on its label and logs it.</summary>
 public class EditorMessage : MonoBehaviour
 {
-	public void Show(string text) { throw new NotImplementedException("issue 11"); }
+	[SerializeField]
+	tk2dTextMesh label;
+
+	public void Show(string text)
+	{
+		label.text = text;
+		Debug.Log(text);
+	}
 }

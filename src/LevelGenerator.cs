@@ -194,7 +194,8 @@ public class LevelGenerator : MonoBehaviour
                     {
                         if (enableConcatLog) Debug.Log("Before concat ");
                         if (enableConcatLog) u.PrintFlows();
-                        flows = u.ConcatFlows(flows, concatCount, enableConcatLog);
+                        // Stops joining at minFlowCount: each pass joins at most one pair.
+                        flows = u.ConcatFlows(flows, isMakingBigFlows ? concatCount : Math.Min(concatCount, flows.Count - minFlowCount), enableConcatLog);
                         if (enableConcatLog) Debug.Log("Concatenated flows is");
                         if (enableConcatLog) u.PrintFlows();
                     }

@@ -213,6 +213,8 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 
 	public void OnLeaveScene ()
 	{
+		logic.EndLogic();
+		Instance = null;
 		logic.OnDidUp -= CheckClear;
 		logic.OnDidUp -= playSceneUI.Refresh;
 		logic.OnAllHoleConnectedButNotCleared -= AllHoleConnectedButNotCleared;

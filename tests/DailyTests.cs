@@ -26,6 +26,73 @@ public class DailyTests
 		return Wallet.GetItemCount("hint") - before;
 	}
 
+	// the daily scene on date, its first level entered through the play button
+	static Data.Level[] PlayDay(DateTime date)
+	{
+		Scene.ChangeTo("DailyPuzzleScene", "MainScene");
+		Scene.CurrentScene().GetComponent<DailyPuzzleSceneHandler>().ChooseDay(date);
+		GameHarness.Run("click OnClick playBtn");
+		Assert.Equal("PlayScene", Front());
+		return DailyPuzzle.Pack.levels;
+	}
+
+	// the level's flows turned as Logic turns them for completion
+	static byte[][] Transformed(Data.Level level)
+	{
+		return BoardTransformater.GetTransformed(AccessOpt.CopyJagged(level.flows));
+	}
+
+	static void Draw(byte[][] flows)
+	{
+		foreach (byte[] f in flows)
+			GameHarness.Run("press tile#" + (f[0] + 1), "drag " + string.Join(" ", f.Skip(1).Select(i => "tile#" + (i + 1))), "release");
+	}
+
+	[Fact]
+	public void ClearingADaysLevelsStarsTheDayAndTheGaugeCountsIt()
+	{
+		GameHarness.Start();
+		DateTime today = DateTime.Now.Date;
+		var levels = PlayDay(today);
+		Assert.Equal(DailyPuzzleLevelManager.GetLevelNumByDayOfWeek(today.DayOfWeek), levels.Length);
+		Assert.Equal(levels.Select(l => l.key), DailyPuzzleLevelManager.GetList(today).Select(l => l.key));
+		for (int i = 0; i < levels.Length; i++)
+		{
+			Assert.False(DailyPuzzle.IsTodayClear);
+			Draw(Transformed(levels[i]));
+			Assert.Equal("ClearPopup", Front());
+			GameHarness.Run("click OnClickNext");
+		}
+		Assert.Equal("DailyPuzzleScene", Front());
+		Assert.True(DailyPuzzle.IsTodayClear);
+		GameHarness.Wait(2);
+		GameObject scene = Scene.CurrentScene(), day = Engine.Find(scene, "dailyPuzzleDay#" + today.Day);
+		Assert.NotNull(Engine.Find(day, "star"));
+		Assert.Contains("label \"1/10\"", Engine.Describe(Engine.Find(scene, "gauge")));
+		Assert.Contains("CLEARED", Engine.Describe(Engine.Find(scene, "playBtn")));
+	}
+
+	[Fact]
+	public void TransformedBoardsHintAndCompletionMatchItsHoles()
+	{
+		GameHarness.Start();
+		// a past day whose first board is turned a quarter
+		DateTime date = Enumerable.Range(0, 6).Select(k => DateTime.Now.Date.AddDays(-k)).First(d => (d.Year + d.Month + d.Day) % 6 == 1);
+		var level = PlayDay(date)[0];
+		byte[][] flows = Transformed(level);
+		Assert.NotEqual(level.flows.Select(f => f[0]), flows.Select(f => f[0]));
+		for (int c = 0; c < flows.Length; c++)
+		{
+			Assert.Equal(c, Board.tileList[flows[c][0]].holeColorIdx);
+			Assert.Equal(c, Board.tileList[flows[c][flows[c].Length - 1]].holeColorIdx);
+		}
+		Assert.True(PlaySceneHandler.Instance.logic.UseHint());
+		Assert.Equal(flows[0].OrderBy(i => i), Board.tileList.Where(t => Engine.Find(t.gameObject, "hint") != null).Select(t => (byte)t.index));
+		Draw(flows);
+		Assert.Equal("ClearPopup", Front());
+		Assert.True(DailyPuzzleLevelManager.GetIsCleared(date, 1));
+	}
+
 	[Fact]
 	public void RewardDayMovesWithTheDateAndIsGrantedOnceADay()
 	{

@@ -65,6 +65,9 @@ public class DataTests
 		PackageManager.OpenUnlocked();
 		Assert.True(pack.record.isOpen);
 		Assert.Equal("PackageOpenPopup", Scene.FrontWindow().name);
+		GameHarness.Run("click OnClick GoBtn", "wait 1");
+		Assert.Equal("PlayScene", Scene.FrontWindow().name);
+		Assert.Equal(pack.num, PlaySceneHandler.packIdx);
 		DataContainer<Data.Root>.Reload();
 		Assert.True(Data.packs[pack.num].record.isOpen);
 	}

@@ -25,6 +25,9 @@ public class MenuTests
 		GameHarness.Run("click OnClickPackageButton " + PackButton(1));
 		Assert.Equal("LevelScene", Front());
 		Assert.Contains(Pack(1).title, GameHarness.Run("show"));
+		GameHarness.Run("back");
+		Assert.Equal("PackageScene", Front());
+		GameHarness.Run("click OnClickPackageButton " + PackButton(1));
 		GameHarness.Run("click OnClickBtn levelButton#1");
 		Assert.Equal("PlayScene", Front());
 	}
@@ -48,8 +51,8 @@ public class MenuTests
 		Assert.Contains("level_red", Engine.Describe(b3));
 		Assert.NotNull(Engine.Find(b4, "lockSprite"));
 		Assert.Null(Engine.Find(root, "arrowLeft"));
-		GameHarness.Run("click OnClickArrowRight");
-		Assert.NotNull(Engine.Find(root, "arrowLeft"));
+		var o = GameHarness.Run("click OnClickArrowRight");
+		Assert.True(Engine.Find(root, "arrowLeft") != null, o + Front() + Engine.Describe(root));
 		Assert.NotNull(Engine.Find(root, "levelButton#1"));
 		Assert.Equal(30, Engine.Find(root, "levelButton#1").GetComponent<LevelButton>().level.num);
 	}
@@ -83,7 +86,9 @@ public class MenuTests
 		Assert.Contains(locked.unlockDescription, GameHarness.Run("show"));
 		GameHarness.Run("back", "back");
 		Assert.Equal("MainScene", Front());
-		GameHarness.Run("back", "click OnClick YesBtn");
+		GameHarness.Run("click OnClickDailyPuzzleBtn");
+		Assert.Contains("30 levels", GameHarness.Run("show"));
+		GameHarness.Run("back", "back", "click OnClick YesBtn");
 		Assert.True(Engine.QuitRequested);
 	}
 }

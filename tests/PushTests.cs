@@ -54,29 +54,39 @@ public class PushTests
 		Assert.DoesNotContain(LocalNotification.Scheduled, n => n.Title == "coming");
 	}
 
-	[Fact]
-	public void LocalTicketIsGrantedOnce()
+	/// <summary>Runs a LocalTicketManager with a tickets.txt of its own (one line for this device) as the resource folder.</summary>
+	static void RunTickets(string line)
 	{
-		GameHarness.Start();
-		string dir = Path.Combine(Path.GetTempPath(), "pushtests-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "pushtests-" + Guid.NewGuid().ToString("N")), root = Directory.GetCurrentDirectory();
 		Directory.CreateDirectory(Path.Combine(dir, "Assets", "Resources"));
-		File.WriteAllText(Path.Combine(dir, "Assets", "Resources", "tickets.txt"), "t1," + Profile.ADID.ToUpper() + ",hint,7\n");
-		int hints = Wallet.GetItemCount("hint");
-		string root = Directory.GetCurrentDirectory();
+		File.WriteAllText(Path.Combine(dir, "Assets", "Resources", "tickets.txt"), line + "\n");
 		Directory.SetCurrentDirectory(dir);
 		try
 		{
-			new GameObject("tickets1").AddComponent<LocalTicketManager>();
+			new GameObject("tickets").AddComponent<LocalTicketManager>();
 			GameHarness.Wait(0.1f);
-			Assert.Equal(hints + 7, Wallet.GetItemCount("hint"));
-			new GameObject("tickets2").AddComponent<LocalTicketManager>();
-			GameHarness.Wait(0.1f);
-			Assert.Equal(hints + 7, Wallet.GetItemCount("hint"));
 		}
 		finally
 		{
 			Directory.SetCurrentDirectory(root);
 			Directory.Delete(dir, true);
 		}
+	}
+
+	[Fact]
+	public void LocalTicketIsGrantedOnceAcrossRuns()
+	{
+		GameHarness.Start();
+		int hints = Wallet.GetItemCount("hint");
+		string ticket = "t1," + Profile.ADID.ToUpper() + ",hint,7";
+		RunTickets("t1,someone-else,hint,7");
+		Assert.Equal(hints, Wallet.GetItemCount("hint"));
+		RunTickets(ticket);
+		Assert.Equal(hints + 7, Wallet.GetItemCount("hint"));
+		RunTickets(ticket);
+		Assert.Equal(hints + 7, Wallet.GetItemCount("hint"));
+		GameHarness.Start(freshPrefs: false);
+		RunTickets(ticket);
+		Assert.Equal(hints + 7, Wallet.GetItemCount("hint"));
 	}
 }

@@ -27,7 +27,7 @@ namespace Data
 		[JsonIgnore]
 		public LevelRecord record = new LevelRecord();
 
-		// 흐름 하나에 한 번씩 그으면 최소.
+		/// <summary>The fewest moves: one a flow.</summary>
 		[JsonIgnore]
 		public int MinMoveCount { get { return flows == null ? 0 : flows.Length; } }
 

@@ -101,8 +101,9 @@ namespace PriveLio
 			string scene = CurrentSceneName();
 			if (scene != lastScene)
 			{
+				// the first scene up (the start) is not a change
+				if (lastScene != null) ShowInterstitial(scene);
 				lastScene = scene;
-				ShowInterstitial(scene);
 			}
 			TaskManager.DoSecondsAfter(() => Watch(run), 1f);
 		}

@@ -36,6 +36,7 @@ namespace Holoville.HOTween
 				// A new runner means the previous one went with the objects of an engine reset.
 				running.Clear();
 				runner = new GameObject("HOTween").AddComponent<HOTween>();
+				DontDestroyOnLoad(runner.gameObject);
 			}
 			if (!running.Contains(tw)) running.Add(tw);
 		}

@@ -15,7 +15,7 @@ namespace UnityEngine
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
-		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
+		static readonly Dictionary<(Type, string), (MethodInfo, Type)[]> methods = new Dictionary<(Type, string), (MethodInfo, Type)[]>();
 
 		public static bool QuitRequested { get; private set; }
 
@@ -238,20 +238,24 @@ namespace UnityEngine
 		internal static object Invoke(object target, string name, object arg, out bool found)
 		{
 			Type type = target.GetType();
-			if (!methods.TryGetValue((type, name), out MethodInfo[] ms))
+			if (!methods.TryGetValue((type, name), out var ms))
 			{
-				var list = new List<MethodInfo>();
+				var list = new List<(MethodInfo, Type)>();
 				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-					list.AddRange(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethod));
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (m.Name == name && !m.IsGenericMethod && m.GetParameters().Length <= 1)
+							list.Add((m, m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null));
 				methods[(type, name)] = ms = list.ToArray();
 			}
-			MethodInfo method = ms.FirstOrDefault(m => m.GetParameters().Length == 1 && (arg == null ? !m.GetParameters()[0].ParameterType.IsValueType
-					: m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)))
-				?? ms.FirstOrDefault(m => m.GetParameters().Length == 0);
+			// A method taking the value (preferred when there is one), else one without parameters.
+			MethodInfo method = null;
+			bool withArg = false;
+			foreach (var (m, p) in ms)
+				if (p == null ? method == null || withArg && arg == null : (method == null || arg != null) && (arg == null ? !p.IsValueType : p.IsInstanceOfType(arg)))
+				{ method = m; withArg = p != null; }
 			found = method != null;
 			if (method == null) return null;
-			try { return method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { arg }); }
+			try { return method.Invoke(target, withArg ? new[] { arg } : null); }
 			catch (TargetInvocationException e) { Report(e.InnerException); return null; }
 		}
 
@@ -295,6 +299,7 @@ namespace UnityEngine
 				bool shows = depth <= 1;
 				foreach (Component c in t.gameObject.components)
 				{
+					if (Get(c, "color") is Color clear && clear.a == 0) continue;
 					string text = Get(c, "text") as string, sprite = Get(c, "spriteName") as string;
 					if (text != null) line.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
 					if (!string.IsNullOrEmpty(sprite)) line.Append(" sprite:").Append(sprite);

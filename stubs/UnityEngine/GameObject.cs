@@ -34,13 +34,12 @@ namespace UnityEngine
 		public Component AddComponent(Type type) => Engine.AddComponent(this, type, null);
 
 		/// <summary>The first component of type T; on a placeholder a blank T is added on first request.</summary>
-		public T GetComponent<T>()
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public Component GetComponent(Type type)
 		{
-			T found = Has<T>();
-			if (found != null || !placeholder || !Placeholders.CanAdd(typeof(T))) return found;
-			return (T)(object)Placeholders.AddBlank(this, typeof(T), 0);
+			Component found = components.FirstOrDefault(c => type.IsInstanceOfType(c) && c);
+			return found != null || !placeholder || !Placeholders.CanAdd(type) ? found : Placeholders.AddBlank(this, type, 0);
 		}
-		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && c);
 		internal T Has<T>() => components.OfType<T>().FirstOrDefault(c => (c as Object));
 		public T[] GetComponents<T>() => components.Where(c => c).OfType<T>().ToArray();
 
@@ -48,10 +47,10 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
 			Engine.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 
-		/// <summary>Calls the method on every script of this object (a method without parameters is called without value).</summary>
+		/// <summary>Calls the method on every script of this active object (a method without parameters is called without value).</summary>
 		public void SendMessage(string methodName, object value = null)
 		{
-			if (!Engine.Send(this, methodName, value))
+			if (activeInHierarchy && !Engine.Send(this, methodName, value))
 				Debug.LogError($"SendMessage {methodName} has no receiver! ({name})");
 		}
 	}

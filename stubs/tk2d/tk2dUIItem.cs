@@ -13,4 +13,10 @@ public class tk2dUIItem : MonoBehaviour
 		if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnClickMethodName))
 			sendMessageTarget.SendMessage(SendMessageOnClickMethodName, this);
 	}
+
+	// A touch that goes down and comes up on the item is a click.
+	void OnMouseUpAsButton()
+	{
+		SimulateClick();
+	}
 }
