@@ -43,7 +43,6 @@ public class Board : MonoBehaviour
 			Tile t = BMPool.GetItem("tile", tileRoot).GetComponent<Tile>();
 			t.index = i;
 			t.transform.localPosition = new Vector3((i % maxX - (maxX - 1) / 2f) * TileSize, ((maxY - 1) / 2f - i / maxX) * TileSize, 0);
-			t.GetComponent<BoxCollider>();
 			t.holeColorIdx = -1;
 			t.hasUpWall = Has(level.upWalls, i);
 			t.hasRightWall = Has(level.rightWalls, i);

@@ -47,7 +47,7 @@ public static class DailyPuzzleLevelManager
 
 	static string Key(DateTime date, int levelNumber)
 	{
-		return "dailyPuzzleClear" + date.ToString("yyyyMMdd") + "_" + levelNumber;
+		return "dailyPuzzleClear" + (date.Year * 10000 + date.Month * 100 + date.Day) + "_" + levelNumber;
 	}
 
 	public static bool GetIsCleared(DateTime date, int levelNumber)

@@ -8,16 +8,12 @@ public class DailyPuzzlePlayButton : MonoBehaviour
 {
 	[SerializeField]
 	tk2dTextMesh label;
-	[SerializeField]
-	GameObject star;
 
 	bool IsNotYet { get { return DailyPuzzle.TheDate > DateTime.Now.Date; } }
 
 	public void Refresh()
 	{
-		bool cleared = DailyPuzzle.IsDayClear(DailyPuzzle.TheDate);
-		star.SetActive(cleared);
-		label.text = IsNotYet ? "NOT YET" : cleared ? "CLEARED" : "PLAY";
+		label.text = IsNotYet ? "NOT YET" : DailyPuzzle.IsDayClear(DailyPuzzle.TheDate) ? "CLEARED" : "PLAY";
 	}
 
 	/// <summary>

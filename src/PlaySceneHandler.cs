@@ -214,7 +214,6 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 	public void OnLeaveScene ()
 	{
 		logic.EndLogic();
-		Instance = null;
 		logic.OnDidUp -= CheckClear;
 		logic.OnDidUp -= playSceneUI.Refresh;
 		logic.OnAllHoleConnectedButNotCleared -= AllHoleConnectedButNotCleared;

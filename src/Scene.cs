@@ -33,7 +33,8 @@ public static class Scene
 			Remove(p.go);
 		}
 		Handler<IGameScene>(current)?.OnLeaveScene();
-		Remove(current);
+		// The old scene is gone before the new one wakes, as when a scene is loaded over it.
+		UnityEngine.Object.DestroyImmediate(current);
 		current = Create(name);
 		Handler<IGameScene>(current)?.OnEnterScene(param);
 	}

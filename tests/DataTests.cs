@@ -20,7 +20,7 @@ public class DataTests
 		Assert.Contains(Data.packs, p => p.levels.Any(l => l.upWalls.Length + l.rightWalls.Length > 0));
 		foreach (Level l in Data.packs.SelectMany(p => p.levels))
 		{
-			var cells = l.flows.SelectMany(f => f.Select(b => (int)b)).Concat(l.blocks).ToList();
+			var cells = l.flows.SelectMany(f => f.Select(b => (int)b)).Concat(l.blocks ?? new int[0]).ToList();
 			Assert.Equal(cells.Count, cells.Distinct().Count());
 			Assert.True(l.isArtLevel || cells.Count == l.width * l.height, l.key);
 			foreach (byte[] f in l.flows)
@@ -83,5 +83,10 @@ public class DataTests
 		DataContainer<Data.Root>.Reload();
 		Assert.Equal("regular.4", Data.packs[1].levels[4].key);
 		Assert.Equal(9, Data.packs[1].levels[4].record.bestMoveCount);
+		PlayerPrefs.SetString("packageTables.packages.6x6_free.levelTables.levels.92", "{\"isClear\":true,\"bestMoveCount\":7}");
+		RestDataRestoration.Restore();
+		Assert.Equal(1, PlayerPrefs.GetInt("restoreTheRest"));
+		DataContainer<Data.Root>.Reload();
+		Assert.Equal(7, Data.packs[6].levels[92].record.bestMoveCount);
 	}
 }

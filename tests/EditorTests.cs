@@ -59,25 +59,27 @@ public class EditorTests
 	public void GenerateShowPlayAndSaveAPack()
 	{
 		Open(6, 5, 9, 1);
-		string dir = "Assets/Data/text/EditorTest/";
+		Assert.DoesNotContain("Error", Inspector.Set("packSaveHelper name edited") + Inspector.Set("packSaveHelper num 9"));
+		GameHarness.Run("click OnClickGenerate");
+		Level level = Editor.CurrentLevel;
+		AssertValid(level, 6, 5, 9);
+		Assert.Contains("levelLabel \"level 1/1 6x6 flows " + level.flows.Length + "\"", GameHarness.Run("show"));
+		GameHarness.Run("click OnClickPlay");
+		Assert.Equal("PlayScene", Scene.CurrentScene().name);
+		Assert.Same(level, PlaySceneHandler.CurrentLevel);
+		foreach (byte[] f in level.flows)
+			GameHarness.Run("press tile#" + (f[0] + 1), "drag " + string.Join(" ", f.Skip(1).Select(c => "tile#" + (c + 1))), "release", "wait 0.3");
+		GameHarness.Wait(2);
+		Assert.Equal("EditorScene", Scene.CurrentScene().name);
+		Assert.Same(level, Editor.CurrentLevel);
+		// The save writes into a copy of the data folder, never into the repository's Assets/.
+		string repo = Directory.GetCurrentDirectory(), root = Path.Combine(Path.GetTempPath(), "editortest-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(root, "Assets/Data/text/MASTER/");
 		Directory.CreateDirectory(dir);
-		File.Copy("Assets/Data/text/MASTER/packs.txt", dir + "packs.txt", true);
+		File.Copy("Assets/Data/text/MASTER/packs.txt", dir + "packs.txt");
 		try
 		{
-			DataContainer<Data.Root>.SetPostfix("EditorTest");
-			Assert.DoesNotContain("Error", Inspector.Set("packSaveHelper name edited") + Inspector.Set("packSaveHelper num 9"));
-			GameHarness.Run("click OnClickGenerate");
-			Level level = Editor.CurrentLevel;
-			AssertValid(level, 6, 5, 9);
-			Assert.Contains("levelLabel \"level 1/1 6x6 flows " + level.flows.Length + "\"", GameHarness.Run("show"));
-			GameHarness.Run("click OnClickPlay");
-			Assert.Equal("PlayScene", Scene.CurrentScene().name);
-			Assert.Same(level, PlaySceneHandler.CurrentLevel);
-			foreach (byte[] f in level.flows)
-				GameHarness.Run("press tile#" + (f[0] + 1), "drag " + string.Join(" ", f.Skip(1).Select(c => "tile#" + (c + 1))), "release", "wait 0.3");
-			GameHarness.Wait(2);
-			Assert.Equal("EditorScene", Scene.CurrentScene().name);
-			Assert.Same(level, Editor.CurrentLevel);
+			Directory.SetCurrentDirectory(root);
 			GameHarness.Run("click OnClickSave");
 			Assert.Contains("\"levels\":\"edited_package\"", File.ReadAllText(dir + "packs.txt"));
 			Level[] saved = JsonFx.Json.JsonReader.Deserialize<Level[]>(File.ReadAllText(dir + "edited_package.txt"));
@@ -85,7 +87,8 @@ public class EditorTests
 		}
 		finally
 		{
-			Directory.Delete(dir, true);
+			Directory.SetCurrentDirectory(repo);
+			Directory.Delete(root, true);
 		}
 	}
 }

@@ -156,7 +156,7 @@ namespace UnityEngine
 			if ((object)obj != null && !obj.destroyed) doomed.Add((obj, Time.time + t));
 		}
 
-		static void Kill(Object obj)
+		internal static void Kill(Object obj)
 		{
 			if (obj.destroyed) return;
 			if (obj is GameObject go)

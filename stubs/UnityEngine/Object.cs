@@ -18,6 +18,7 @@ namespace UnityEngine
 
 		/// <summary>Destroyed at the end of the frame (after t seconds of game time when t > 0).</summary>
 		public static void Destroy(Object obj, float t = 0) => Engine.DestroyLater(obj, t);
+		public static void DestroyImmediate(Object obj) { if ((object)obj != null) Engine.Kill(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
 
 		/// <summary>A live copy of the object (a component: of its object, returning the copy's component).</summary>
