@@ -66,6 +66,8 @@ public static class Commands
 		if (window == null) { Console.WriteLine("Error: no window is open"); return; }
 		GameObject item = Engine.Find(window, itemName);
 		bool made = item == null;
+		// A button whose collider is off can't be pressed.
+		if (!made && item.GetComponents<Collider>().Any(c => !c.enabled)) { Console.WriteLine(itemName + " can't be pressed now"); return; }
 		if (made) item = new GameObject(itemName);
 		tk2dUIItem uiItem = item.GetComponent<tk2dUIItem>() ?? item.AddComponent<tk2dUIItem>();
 		GameObject target = window;

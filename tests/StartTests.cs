@@ -16,7 +16,9 @@ public class StartTests
 		Assert.Equal("MainScene", Scene.CurrentScene().name);
 		string[] shown = Shown();
 		Assert.Contains("tutoBtn", shown);
-		Assert.DoesNotContain("btns", shown);
+		// The four play buttons MainSceneHandler drives stay hidden until the tutorial is done.
+		var btns = (UnityEngine.GameObject[])typeof(MainSceneHandler).GetField("btns", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(MainSceneHandler.Instance);
+		Assert.All(btns.Take(4), b => Assert.False(b.activeSelf));
 
 		GameHarness.Start(freshPrefs: false);
 		Assert.False(Context.BMPlatform.isFirstRun);

@@ -14,7 +14,7 @@ namespace UnityEngine
 	/// </summary>
 	internal static class Placeholders
 	{
-		const int MaxDepth = 6, ArrayLength = 4;
+		const int MaxDepth = 6, ArrayLength = 5;
 		static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
 		static Dictionary<string, Type> scripts;
 
