@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>The typed commands of the start: click, press, drag, release, back, wait, show.</summary>
+/// <summary>The typed commands of the start: click, press, drag, release, back, wait, show, set.</summary>
 public static class Commands
 {
 	/// <summary>Frames run after an action so the game settles (a scene change takes a second).</summary>
@@ -50,12 +50,13 @@ public static class Commands
 			case "wait" when w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s):
 				Engine.RunSeconds(s);
 				break;
+			case "set" when w.Length >= 4: Console.Write(Inspector.Set(string.Join(" ", w.Skip(1)))); break;
 			case "show":
 				Console.Write(Engine.Describe(window));
 				if (window != null && window != Scene.CurrentScene()) Console.WriteLine("(a popup over " + Scene.CurrentScene()?.name + ")");
 				break;
 			default:
-				Console.WriteLine("Error: unknown command '" + string.Join(" ", w) + "' (click <Method> [<item>], press <object>, drag <object>..., release, back, wait <seconds>, show)");
+				Console.WriteLine("Error: unknown command '" + string.Join(" ", w) + "' (click <Method> [<item>], press <object>, drag <object>..., release, back, wait <seconds>, show, set <object> <field> <value>)");
 				break;
 		}
 	}

@@ -157,7 +157,6 @@ public class LevelGeneratorUtil : MonoBehaviour
         List<int> targetFlows = new List<int>();
         for (int i = 0; i < gen.width * gen.height; i++)
         {
-            // Throws if any cell belongs to no flow, because First has no match.
             targetFlows.Add(gen.flows.IndexOf(gen.flows.First(flow => flow.Contains(i))));
         }
         for (int j = 0; j < targetFlows.Count / gen.width; j++)
