@@ -12,8 +12,9 @@ public static class NativeInterface
 		return string.IsNullOrEmpty(name) ? "en_US" : name.Replace('-', '_');
 	}
 
+	/// <summary>appId null: this app's own page.</summary>
 	public static void OpenStore(string appId)
 	{
-		Debug.Log("Device: open store page market://details?id=" + appId);
+		Debug.Log("Device: open store page " + (appId == null ? "of this app" : "market://details?id=" + appId));
 	}
 }

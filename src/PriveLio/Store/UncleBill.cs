@@ -6,8 +6,6 @@ namespace PriveLio.Store
 	public static class UncleBill
 	{
 		const string RichKey = "UncleBill.IsRich";
-		// This game's store id is not in the source; the maker's prefix (CrossPromotion) plus a plain name.
-		const string AppId = "com.privelio.go.flow";
 
 		/// <summary>The player has bought anything (set by Cashier on a paid purchase).</summary>
 		public static bool IsRich
@@ -19,7 +17,7 @@ namespace PriveLio.Store
 		/// <summary>Opens the store page of storeParam (null: this game); reviews are written on the same page.</summary>
 		public static void OpenStore(string storeParam = null, bool reviewPage = false)
 		{
-			NativeInterface.OpenStore(storeParam ?? AppId);
+			NativeInterface.OpenStore(storeParam);
 		}
 	}
 }
