@@ -12,7 +12,6 @@ public class DailyPuzzleDay : BMRecycler
     [SerializeField]
     GameObject choose;
 
-    [NonSerialized]
     public DailyPuzzleSceneHandler dailyPuzzleScene;
     [NonSerialized]
     public int day;

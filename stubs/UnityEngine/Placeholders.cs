@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// The scene or prefab named N: an object N carrying the script named N or N+"Handler" (case ignored). Null
-	/// serialized GameObject/component fields get blank children named after the field (arrays, lists: four),
+	/// serialized GameObject/component fields get blank children named after the field (arrays, lists: five),
 	/// a game script already in the tree is shared, a GameObject field named like an enclosing object is that object.
 	/// </summary>
 	internal static class Placeholders
@@ -103,6 +103,8 @@ namespace UnityEngine
 						foreach (Component k in g.components)
 							if (type.IsInstanceOfType(k) && k) return k;
 			}
+			// A prefab can't hold a scene's script: such a field stays empty unless that scene is the tree itself.
+			if (typeof(IGameScene).IsAssignableFrom(type)) return null;
 			GameObject child = Child(owner, field);
 			if (type == typeof(GameObject)) return child;
 			if (type == typeof(Transform)) return child.transform;
