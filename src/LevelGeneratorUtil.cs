@@ -106,12 +106,12 @@ public class LevelGeneratorUtil : MonoBehaviour
     /// </summary>
     public EPiece GetRandomPieceOfTopEnd()
     {
-        return GetRandom(4) == 0 ? EPiece.DOT : EPiece.VERTICAL;
+        return GetRandom(4) == 0 ? EPiece.DOT : EPiece.HORIZONAL;
     }
 
     public EPiece GetRandomPieceOfRightEnd()
     {
-        return GetRandom(4) == 0 ? EPiece.DOT : EPiece.HORIZONAL;
+        return GetRandom(4) == 0 ? EPiece.DOT : EPiece.VERTICAL;
     }
 
     public EPiece GetRandomPieceOnHorizonal()

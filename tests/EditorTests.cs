@@ -45,6 +45,16 @@ public class EditorTests
 		Assert.Equal(36, Board.tileList.Count);
 	}
 
+	/// <summary>An odd side puts pieces on the top row and right column, which must turn back into the board.</summary>
+	[Fact]
+	public void OddBoardsAreGeneratedToo()
+	{
+		Open(5, 4, 8, 3);
+		Assert.DoesNotContain("Error", GameHarness.Run("click OnClickGenerate"));
+		Assert.Equal(3, Editor.levels.Count);
+		Editor.levels.ForEach(l => AssertValid(l, 5, 4, 8));
+	}
+
 	[Fact]
 	public void TooSmallMinFlowCountIsRefused()
 	{
