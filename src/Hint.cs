@@ -16,9 +16,7 @@ public class Hint : MonoBehaviour
 		{
 			if (IsOn(c)) continue;
 			List<Tile> solution = Solution(flows, c);
-			List<Tile> reversed = new List<Tile>(solution);
-			reversed.Reverse();
-			if (pipeLines[c].IsSameList(solution) || pipeLines[c].IsSameList(reversed)) continue;
+			if (pipeLines[c].IsSameList(solution)) continue;
 			shown.Add(c);
 			solution.ForEach(t => t.ActivateHint(true));
 			return true;

@@ -21,17 +21,18 @@ public class InputManagerWithStylusPen : MonoBehaviour
 		if (Input.GetMouseButtonDown(0))
 		{
 			lastPos = pos;
-			onMouseDown?.Invoke();
+			if (onMouseDown != null)
+				onMouseDown();
 		}
 		else if (Input.GetMouseButton(0))
 		{
-			if (pos != lastPos)
-				onMouseDrag?.Invoke();
+			if (pos != lastPos && onMouseDrag != null)
+				onMouseDrag();
 			lastPos = pos;
 		}
-		if (Input.GetMouseButton(0))
-			onMousePress?.Invoke();
-		if (Input.GetMouseButtonUp(0))
-			onMouseUp?.Invoke();
+		if (Input.GetMouseButton(0) && onMousePress != null)
+			onMousePress();
+		if (Input.GetMouseButtonUp(0) && onMouseUp != null)
+			onMouseUp();
 	}
 }

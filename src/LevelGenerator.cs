@@ -188,13 +188,12 @@ public class LevelGenerator : MonoBehaviour
                     triedCount = n;
                     Debug.Log("Generation succeeded at trial " + triedCount + ".");
 
-                    // Joins adjacent flows, up to width + height times, before the flows are
-                    // stored.
+                    // Joins adjacent flows, one pair a pass, before the flows are stored: up to
+                    // width + height passes, stopping at minFlowCount flows unless big flows are made.
                     if(concatCount > 0)
                     {
                         if (enableConcatLog) Debug.Log("Before concat ");
                         if (enableConcatLog) u.PrintFlows();
-                        // Stops joining at minFlowCount: each pass joins at most one pair.
                         flows = u.ConcatFlows(flows, isMakingBigFlows ? concatCount : Math.Min(concatCount, flows.Count - minFlowCount), enableConcatLog);
                         if (enableConcatLog) Debug.Log("Concatenated flows is");
                         if (enableConcatLog) u.PrintFlows();

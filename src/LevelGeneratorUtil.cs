@@ -102,7 +102,7 @@ public class LevelGeneratorUtil : MonoBehaviour
     }
 
     /// <summary>
-    /// One in four chance of DOT, otherwise VERTICAL.
+    /// One in four chance of DOT, otherwise HORIZONAL.
     /// </summary>
     public EPiece GetRandomPieceOfTopEnd()
     {

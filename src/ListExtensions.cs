@@ -44,13 +44,14 @@ public static class ListExtensions
 		return list.ConvertAll(b => (int)b);
 	}
 
-	/// <summary>True when both hold the same items in the same order.</summary>
+	/// <summary>True when both hold the same items in any order (a line is the same drawn from either end).</summary>
 	public static bool IsSameList<T>(this List<T> list, List<T> other)
 	{
 		if (other == null || list.Count != other.Count)
 			return false;
-		for (int i = 0; i < list.Count; i++)
-			if (!EqualityComparer<T>.Default.Equals(list[i], other[i]))
+		List<T> rest = new List<T>(other);
+		foreach (T item in list)
+			if (!rest.Remove(item))
 				return false;
 		return true;
 	}

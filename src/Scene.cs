@@ -13,8 +13,8 @@ public static class Scene
 	public static float SceneChangeTime;
 
 	static GameObject current;
-	static List<(string name, GameObject go, Action<object> onClose)> popups = new List<(string, GameObject, Action<object>)>();
-	static List<(string name, object param, Action<object> onClose)> queue = new List<(string, object, Action<object>)>();
+	static List<Window> popups = new List<Window>();
+	static List<Window> queue = new List<Window>();
 	static GameObject lockScreen;
 	static string lockName;
 	static GameObject runner;
@@ -27,24 +27,30 @@ public static class Scene
 		queue.Clear();
 		while (popups.Count > 0)
 		{
-			var p = popups[popups.Count - 1];
+			Window p = popups[popups.Count - 1];
 			popups.RemoveAt(popups.Count - 1);
-			Handler<IPopupWnd>(p.go)?.OnLeavePopup();
+			LeavePopup(p.go);
 			Remove(p.go);
 		}
-		Handler<IGameScene>(current)?.OnLeaveScene();
+		IGameScene leaving = Handler<IGameScene>(current);
+		if (leaving != null)
+			leaving.OnLeaveScene();
 		// The old scene is gone before the new one wakes, as when a scene is loaded over it.
 		UnityEngine.Object.DestroyImmediate(current);
 		current = Create(name);
-		Handler<IGameScene>(current)?.OnEnterScene(param);
+		IGameScene entering = Handler<IGameScene>(current);
+		if (entering != null)
+			entering.OnEnterScene(param);
 	}
 
 	public static void ShowPopup(string name, object param = null, Action<object> onClose = null)
 	{
 		EnsureRunner();
 		GameObject go = Create(name);
-		popups.Add((name, go, onClose));
-		Handler<IPopupWnd>(go)?.OnEnterPopup(param);
+		popups.Add(new Window { name = name, go = go, onClose = onClose });
+		IPopupWnd wnd = Handler<IPopupWnd>(go);
+		if (wnd != null)
+			wnd.OnEnterPopup(param);
 	}
 
 	/// <summary>Shows the popup at once when none is open, else when the front one closes.</summary>
@@ -54,7 +60,7 @@ public static class Scene
 		if (popups.Count == 0)
 			ShowPopup(name, param, onClose);
 		else
-			queue.Add((name, param, onClose));
+			queue.Add(new Window { name = name, param = param, onClose = onClose });
 	}
 
 	/// <summary>Closes the top popup of that name, hands result to its callback, then opens the next queued one.</summary>
@@ -63,14 +69,15 @@ public static class Scene
 		int i = popups.FindLastIndex(p => p.name == name);
 		if (i < 0)
 			return;
-		var popup = popups[i];
+		Window popup = popups[i];
 		popups.RemoveAt(i);
-		Handler<IPopupWnd>(popup.go)?.OnLeavePopup();
+		LeavePopup(popup.go);
 		Remove(popup.go);
-		popup.onClose?.Invoke(result);
+		if (popup.onClose != null)
+			popup.onClose(result);
 		if (queue.Count > 0)
 		{
-			var next = queue[0];
+			Window next = queue[0];
 			queue.RemoveAt(0);
 			ShowPopup(next.name, next.param, next.onClose);
 		}
@@ -103,13 +110,22 @@ public static class Scene
 		lockName = null;
 	}
 
+	/// <summary>A popup on screen (name, go) or queued (name, param), with its callback.</summary>
+	class Window
+	{
+		public string name;
+		public GameObject go;
+		public object param;
+		public Action<object> onClose;
+	}
+
 	/// <summary>Sends OnEscape to the front window when the back key went down this frame.</summary>
 	class Runner : MonoBehaviour
 	{
 		void Update()
 		{
-			if (EnableAndroidEscapeEvent && lockName == null && Input.GetKeyDown(KeyCode.Escape))
-				FrontWindow()?.SendMessage("OnEscape");
+			if (EnableAndroidEscapeEvent && lockName == null && Input.GetKeyDown(KeyCode.Escape) && FrontWindow() != null)
+				FrontWindow().SendMessage("OnEscape");
 		}
 	}
 
@@ -144,13 +160,20 @@ public static class Scene
 		UnityEngine.Object.Destroy(go);
 	}
 
+	static void LeavePopup(GameObject go)
+	{
+		IPopupWnd wnd = Handler<IPopupWnd>(go);
+		if (wnd != null)
+			wnd.OnLeavePopup();
+	}
+
 	static T Handler<T>(GameObject go) where T : class
 	{
 		if (go == null)
 			return null;
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-			if (mb is T t)
-				return t;
+			if (mb is T)
+				return mb as T;
 		return null;
 	}
 }

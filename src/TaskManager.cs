@@ -9,7 +9,14 @@ using UnityEngine;
 public class TaskManager : MonoBehaviour
 {
 	static TaskManager instance;
-	static List<(Func<bool> due, Action action)> tasks = new List<(Func<bool>, Action)>();
+	static List<Task> tasks = new List<Task>();
+
+	/// <summary>An action and the test that says it is due.</summary>
+	class Task
+	{
+		public Func<bool> due;
+		public Action action;
+	}
 
 	public static void DoNextFrame(Action action, int frames = 1)
 	{
@@ -39,19 +46,19 @@ public class TaskManager : MonoBehaviour
 				tasks.Clear();
 				instance = new GameObject("~TaskManager").AddComponent<TaskManager>();
 			}
-			tasks.Add((due, action));
+			tasks.Add(new Task { due = due, action = action });
 		}
 	}
 
 	void Update()
 	{
-		List<(Func<bool> due, Action action)> ready;
+		List<Task> ready;
 		lock (tasks)
 		{
 			ready = tasks.FindAll(t => t.due());
 			tasks.RemoveAll(t => ready.Contains(t));
 		}
-		foreach (var t in ready)
+		foreach (Task t in ready)
 			t.action();
 	}
 }

@@ -121,7 +121,7 @@ public static class TileUtil
 		return pipeLines.ConvertAll(line => new List<Tile>(line));
 	}
 
-	/// <summary>Same tiles in the same order.</summary>
+	/// <summary>Same tiles, in any order.</summary>
 	public static bool IsSameTileList(List<Tile> a, List<Tile> b)
 	{
 		return a != null && a.IsSameList(b);

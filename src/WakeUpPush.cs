@@ -14,11 +14,17 @@ public class WakeUpPush : MonoBehaviour
 	// Ids 1 and up, apart from PushManager's.
 	const int FirstId = 1;
 
-	[System.NonSerialized] public bool HasRegistered;
+	// Every WakeUpPush (the Director's, the settings popup's) shares one registration.
+	static bool registered;
+
+	public bool HasRegistered
+	{
+		get { return registered; }
+	}
 
 	public void Register()
 	{
-		HasRegistered = true;
+		registered = true;
 		Schedule();
 	}
 
@@ -31,7 +37,7 @@ public class WakeUpPush : MonoBehaviour
 	public void UnRegisterAll()
 	{
 		for (int i = 0; i < daysAfterLastPlay.Count; ++i) LocalNotification.Cancel(FirstId + i);
-		HasRegistered = false;
+		registered = false;
 	}
 
 	void Schedule()

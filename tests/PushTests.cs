@@ -54,6 +54,23 @@ public class PushTests
 		Assert.DoesNotContain(LocalNotification.Scheduled, n => n.Title == "coming");
 	}
 
+	[Fact]
+	public void NotificationsSwitchedOffStayOffAcrossAQuitAndARestart()
+	{
+		GameHarness.Start();
+		Assert.Contains(LocalNotification.Scheduled, n => n.Id == 1);
+		GameHarness.Run("click OnClickSkip", "click OnClickSetting", "click OnClick NotiBtn");
+		Assert.Empty(LocalNotification.Scheduled);
+		Application.Quit();
+		Assert.Empty(LocalNotification.Scheduled);
+		GameHarness.Start(freshPrefs: false);
+		Assert.False(Player.EnableNoti);
+		Assert.Empty(LocalNotification.Scheduled);
+		GameHarness.Run("click OnClickGet", "wait 4", "click OnClickSetting", "click OnClick NotiBtn");
+		Assert.Contains(LocalNotification.Scheduled, n => n.Id == 1);
+		Assert.Contains(LocalNotification.Scheduled, n => n.Id == 100);
+	}
+
 	/// <summary>Runs a LocalTicketManager with a tickets.txt of its own (one line for this device) as the resource folder.</summary>
 	static void RunTickets(string line)
 	{

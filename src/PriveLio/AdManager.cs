@@ -56,7 +56,8 @@ namespace PriveLio
 					interstitial.Initialize();
 				}
 			}
-			_ = Video;
+			// The rewarded video is made and loaded with the other ads.
+			Video made = Video;
 			WhenSdkReady(() =>
 			{
 				if (!Running) return;

@@ -50,7 +50,7 @@ namespace PriveLio
 		{
 			Billing.RestoreAllTransactions(ids =>
 			{
-				foreach (string id in ids ?? new string[0])
+				foreach (string id in ids == null ? new string[0] : ids)
 				{
 					ShopItem item = Context.UncleBill.GetShopItemByID(id);
 					if (item == null || item.consumable) continue;

@@ -11,7 +11,12 @@ namespace PriveLio
 
 		public ShopItem[] shopItems
 		{
-			get { return items ?? (items = Build()); }
+			get
+			{
+				if (items == null)
+					items = Build();
+				return items;
+			}
 		}
 
 		public ShopItem GetShopItemByID(string id)
