@@ -17,7 +17,7 @@ public class PackageSceneHandler : MonoBehaviour, IGameScene
 		pages = new GameObject[modes.Length];
 		foreach (PAGE_MODE mode in modes)
 		{
-			GameObject page = new GameObject(mode.ToString());
+			GameObject page = new GameObject(mode + "Page");
 			page.transform.SetParent(transform, false);
 			pages[(int)mode] = page;
 			int count = packs.Count(p => p.onLive && p.packCategory.Equals(mode.ToString()));

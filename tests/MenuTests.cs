@@ -86,9 +86,19 @@ public class MenuTests
 		Assert.Contains(locked.unlockDescription, GameHarness.Run("show"));
 		GameHarness.Run("back", "back");
 		Assert.Equal("MainScene", Front());
-		GameHarness.Run("click OnClickDailyPuzzleBtn");
+		GameHarness.Run("click OnClickSkip", "click OnClickDailyPuzzleBtn");
 		Assert.Contains("30 levels", GameHarness.Run("show"));
 		GameHarness.Run("back", "back", "click OnClick YesBtn");
 		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void TheMainScreensPromotionIsImpressedOnceRollsOnAndATapOpensItsStorePage()
+	{
+		GameHarness.Start();
+		GameHarness.Run("click OnClickSkip", "wait 2");
+		Assert.Single(AnalyticsLog.Events, e => e.StartsWith("AppsFlyer: cp_impression {appid=example.apps.blocks"));
+		Assert.Contains("open store page market://details?id=example.apps.blocks", GameHarness.Run("press example.apps.blocks", "release"));
+		Assert.Contains("Impress example.apps.dots", GameHarness.Run("click OnClickPlay", "back"));
 	}
 }

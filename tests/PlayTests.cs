@@ -57,6 +57,37 @@ public class PlayTests
 		Assert.Empty(Logic.pipeLines[0]);
 	}
 
+	/// <summary>Down and up within a few frames: two of them make a double tap.</summary>
+	static void Tap(int cell)
+	{
+		Input.SimulatePointer(TileUtil.GetTile(cell).gameObject);
+		Engine.Step();
+		Input.SimulateButton(true);
+		Engine.Step(2);
+		Input.SimulateButton(false);
+		Engine.Step(2);
+	}
+
+	[Fact]
+	public void ADoubleTapCompletesTheLastFlowWhenTheOthersAreSolvedFromEitherHole()
+	{
+		Play(1, 0);
+		byte[][] flows = Board.Flows(PlaySceneHandler.CurrentLevel);
+		for (int c = 0; c < flows.Length - 1; c++)
+		{
+			List<int> cells = TileUtil.GetFullFlow(flows[c]).ConvertAll(b => (int)b);
+			if (c == 1) cells.Reverse();
+			Draw(cells.ToArray());
+		}
+		int last = flows[flows.Length - 1][0];
+		Tap(last);
+		Assert.Single(Line(flows.Length - 1));
+		Tap(last);
+		GameHarness.Wait(2);
+		Assert.Equal("ClearPopup", Scene.FrontWindow().name);
+		Assert.True(PlaySceneHandler.CurrentLevel.record.isClear);
+	}
+
 	[Fact]
 	public void CrossingALineCutsItAndBackingOffRestoresIt()
 	{
