@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The boot scene as Unity would load it: its authored objects (Director with its WakeUpPush, the reward limit,
-/// the push reminders, the local ticket and cross promotion managers), each made from its placeholder.
+/// the push reminders, the local ticket and cross promotion managers), each made from its placeholder; and what
+/// the other scenes and popups hold beyond their scripts' fields.
 /// </summary>
 public static class Boot
 {
@@ -31,8 +32,43 @@ public static class Boot
 			p.sendingHour = 19;
 		});
 		Make<LocalTicketManager>("LocalTicketManager", null);
-		Make<CrossPromotionManager>("CrossPromotionManager", null);
+		Make<CrossPromotionManager>("CrossPromotionManager", m =>
+		{
+			// The frame MainScene's promotion shows in, with two tiles of made-up apps (not real ones).
+			m.repositoryName = "pipes";
+			GameObject frame = Child(m.gameObject, "frame");
+			frame.AddComponent<BoxCollider>();
+			Author(frame.AddComponent<CrossPromotionRollingFrame>(), ("uiCamera", m.gameObject.AddComponent<Camera>()));
+			foreach (string app in new[] { "example.apps.blocks", "example.apps.dots" })
+				Author(Child(frame, app).AddComponent<CrossPromotion>(), ("app_id_android", app), ("app_id_ios", app), ("af_ad", "pipes-" + app));
+		});
+		AuthorScenes();
 		return director;
+	}
+
+	/// <summary>What the game's scenes and popups hold beyond their scripts' fields (names the code looks up, tools).</summary>
+	static void AuthorScenes()
+	{
+		// StorePopupHandler finds its video and ad-free buttons by their object names, and buys "adfree" by it: a plain
+		// button with its background, no shop item of its own.
+		GameObject store = Resources.Load<GameObject>("StorePopup");
+		store.transform.Find("rewardButton").name = "reward";
+		UnityEngine.Object.DestroyImmediate(store.transform.Find("adfreeButton").gameObject);
+		GameObject adfree = Child(store, "adfree");
+		adfree.AddComponent<BoxCollider>();
+		adfree.AddComponent<tk2dUIItem>();
+		Child(adfree, "bg").AddComponent<tk2dSlicedSprite>();
+		Author(store.GetComponent<StorePopupHandler>(), ("adfreeButton", adfree));
+		// The pack list tool beside the level editor.
+		Child(Resources.Load<GameObject>("EditorScene"), "packageHandler").AddComponent<PackageHandler>();
+	}
+
+	/// <summary>An authored object under parent (before its components, so nothing wakes in a template).</summary>
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
 	}
 
 	/// <summary>An object of the scene: the placeholder of its script, given its authored values, then loaded.</summary>

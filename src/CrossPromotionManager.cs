@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shows the cross promotion tiles (CrossPromotion components under it) and opens a tapped one's store page.
-/// With none configured it shows nothing.
+/// Shows the cross promotion: one of its tiles (CrossPromotion components under it) in its frame, and opens a tapped
+/// tile's store page. ROLLING shows the next tile each time. With no tile or frame configured it shows nothing.
 /// </summary>
 public class CrossPromotionManager : MonoBehaviour
 {
@@ -15,6 +15,7 @@ public class CrossPromotionManager : MonoBehaviour
 	public bool isCoOnClickRunning;
 
 	Coroutine onClickCo;
+	int next;
 
 	void Awake()
 	{
@@ -23,12 +24,19 @@ public class CrossPromotionManager : MonoBehaviour
 
 	public void Show(string zone, CP_Mode mode)
 	{
+		CrossPromotion[] tiles = Tiles();
+		CrossPromotionFrame frame = Frame();
+		if (tiles.Length == 0 || frame == null)
+			return;
+		Hide();
 		state = CP_State.SHOW;
-		foreach (CrossPromotion cp in Tiles())
-		{
-			cp.Zone = zone;
-			cp.gameObject.SetActive(true);
-		}
+		CrossPromotion cp = tiles[next % tiles.Length];
+		if (mode == CP_Mode.ROLLING)
+			next++;
+		frame.gameObject.SetActive(true);
+		frame.CurCP = cp;
+		cp.Zone = zone;
+		cp.gameObject.SetActive(true);
 	}
 
 	public void Hide()
@@ -36,6 +44,12 @@ public class CrossPromotionManager : MonoBehaviour
 		state = CP_State.HIDE;
 		foreach (CrossPromotion cp in Tiles())
 			cp.gameObject.SetActive(false);
+		CrossPromotionFrame frame = Frame();
+		if (frame != null)
+		{
+			frame.CurCP = null;
+			frame.gameObject.SetActive(false);
+		}
 	}
 
 	/// <summary>A tap opens the tile's store page a moment later, unless a new press cancels it.</summary>
@@ -64,5 +78,10 @@ public class CrossPromotionManager : MonoBehaviour
 	CrossPromotion[] Tiles()
 	{
 		return GetComponentsInChildren<CrossPromotion>(true);
+	}
+
+	CrossPromotionFrame Frame()
+	{
+		return GetComponentInChildren<CrossPromotionFrame>(true);
 	}
 }

@@ -9,8 +9,9 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// The scene or prefab named N: an object N carrying the script named N or N+"Handler" (case ignored). Null
-	/// serialized GameObject/component fields get blank children named after the field (arrays, lists: five),
-	/// a game script already in the tree is shared, a GameObject field named like an enclosing object is that object.
+	/// serialized GameObject/component fields get blank children named after the field (arrays, lists: five; a field
+	/// "&lt;other GameObject field&gt;_..." under that field's object), a game script already in the tree is shared, a
+	/// GameObject field named like an enclosing object is that object.
 	/// </summary>
 	internal static class Placeholders
 	{
@@ -83,8 +84,16 @@ namespace UnityEngine
 						f.SetValue(c, list);
 					}
 					else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
-						f.SetValue(c, Make(c.gameObject, f.Name, ft, depth, true));
+						f.SetValue(c, Make(Under(c, t, f.Name), f.Name, ft, depth, true));
 				}
+		}
+
+		/// <summary>Where a field's blank child goes: a field named "&lt;other GameObject field&gt;_..." under that field's object.</summary>
+		static GameObject Under(Component c, Type t, string field)
+		{
+			int cut = field.IndexOf('_');
+			FieldInfo other = cut > 0 ? t.GetField(field.Substring(0, cut), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+			return other != null && other.GetValue(c) is GameObject go && go ? go : c.gameObject;
 		}
 
 		/// <summary>The value of a GameObject/component field: an enclosing object or shared script, else a blank child.</summary>
