@@ -84,7 +84,8 @@ public static class Commands
 	/// A button press as tk2d sends it: Method with a tk2dUIItem named as pressed (the item, else the method's name), to the window,
 	/// else to the pressed object or the nearest of its parents having Method. The pressed object is the window's object of the
 	/// item's name (no item: the method's name less OnClick), else of that name with Btn, Button or Object after it (case ignored);
-	/// a hidden one, or one whose collider is off, can't be pressed. A name the window holds no object of is pressed as given.
+	/// a hidden one, or one whose collider is off, can't be pressed. An item name#k hands on the k-th object of that name itself.
+	/// A name the window holds no object of is pressed as given.
 	/// </summary>
 	static void Click(GameObject window, string method, string item)
 	{
@@ -94,7 +95,7 @@ public static class Commands
 		GameObject[] named = Named(window, name);
 		GameObject button = named.FirstOrDefault(g => g.activeInHierarchy && g.GetComponents<Collider>().All(c => c.enabled));
 		if (named.Length > 0 && button == null) { Console.WriteLine(name + " can't be pressed now"); return; }
-		bool made = button == null || button.name != itemName;
+		bool made = button == null || button.name != itemName && !name.Contains('#');
 		GameObject pressed = made ? new GameObject(itemName) : button;
 		tk2dUIItem uiItem = pressed.GetComponent<tk2dUIItem>() ?? pressed.AddComponent<tk2dUIItem>();
 		GameObject target = window;

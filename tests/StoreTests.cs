@@ -12,11 +12,11 @@ public class StoreTests
 	{
 		GameHarness.Start();
 		int hints = Hints();
-		bool called = false;
-		Cashier.BuyItem(Context.UncleBill.GetShopItemByID("hint20"), () => called = true);
-		Cashier.BuyItem(Context.UncleBill.GetShopItemByID("adfree"), () => called = true);
-		GameHarness.Wait(1f);
-		Assert.False(called);
+		GameHarness.Run("click OnClickSkip", "click OnClickShop");
+		Assert.Equal("StorePopup", Scene.FrontWindow().name);
+		string printed = GameHarness.Run("click OnClickBuyItem shopHintButton#2", "click OnClickBuyItem adfree");
+		Assert.Contains("Store] purchase hint20: not paid", printed);
+		Assert.Contains("Store] purchase adfree: not paid", printed);
 		Assert.Equal(hints, Hints());
 		Assert.Equal(0, Wallet.GetItemCount("adfree"));
 		Assert.False(PriveLio.Store.UncleBill.IsRich);
