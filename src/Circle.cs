@@ -73,7 +73,7 @@ public class Circle : BMRecycler
 
 		GetComponent<tk2dSprite>().color = new Color(color.r, color.g, color.b, 0.3f);
 
-		// Scale is clamped to exactly 1 before the last step; the loop then sees 1 and ends, with
+		// Scale is clamped to exactly 1 and grows no more; the loop then sees 1 and ends, with
 		// the final Lerp at full size.
 		while (scale != 1f)
 		{
@@ -82,7 +82,8 @@ public class Circle : BMRecycler
 
 			transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, scale);
 
-			scale += zoomSpeed;
+			if (scale < 1f)
+				scale += zoomSpeed;
 
 			yield return wfef;
 		}
@@ -90,7 +91,8 @@ public class Circle : BMRecycler
 
 	private IEnumerator CoZoomOut()
 	{
-		// Clamping to 0 lets the exact-equality test end the loop despite float steps.
+		// Clamping to 0, after which it shrinks no more, lets the exact-equality test end the loop
+		// despite float steps.
 		while (scale != 0)
 		{
 			if (scale < 0f)
@@ -98,7 +100,8 @@ public class Circle : BMRecycler
 
 			transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, scale);
 
-			scale -= zoomSpeed;
+			if (scale > 0f)
+				scale -= zoomSpeed;
 
 			yield return wfef;
 		}

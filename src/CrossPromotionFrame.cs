@@ -45,7 +45,7 @@ public class CrossPromotionFrame : MonoBehaviour
         Debugger.Assert( false, "CrossPromotionFrame.SetLocalScale(). You have to override this method" );
     }
 
-    protected void OnEnble()
+    protected void OnEnable()
     {
         Debug.Log( "OnEnable CrossPromotionFrame" );
 

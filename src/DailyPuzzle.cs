@@ -41,14 +41,14 @@ public class DailyPuzzle
     }
 
     /// <summary>
-    /// Keyed by month number only, so the same month in different years shares one stored count.
+    /// Keyed by year and month, so the same month of another year keeps its own count.
     /// </summary>
     public static int DailyPuzzleRewardCount
     {
         get {
-              return PlayerPrefs.GetInt("dailyPuzzleRewardCount" + month, 0);
+              return PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (year * 100 + month), 0);
  } 
-        set { PlayerPrefs.SetInt("dailyPuzzleRewardCount" + month, value); PlayerPrefs.Save(); }
+        set { PlayerPrefs.SetInt("dailyPuzzleRewardCount" + (year * 100 + month), value); PlayerPrefs.Save(); }
     }
 
     /// <summary>
@@ -60,7 +60,7 @@ public class DailyPuzzle
         get
         {
             int clearedCount = DayInMonthList.Where(IsDayClear).Count();
-            int awardedCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + month, 0);
+            int awardedCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (year * 100 + month), 0);
 
             int result = clearedCount - awardedCount * 10;
 
@@ -70,16 +70,16 @@ public class DailyPuzzle
     }
 
     /// <summary>
-    /// The first three rewards each need 10 days; after that the target is the month length minus
-    /// 20, e.g. 31 - 20 = 11.
+    /// The first two rewards each need 10 days; the third takes the rest of the month, its length
+    /// minus 20, e.g. 31 - 20 = 11.
     /// </summary>
     public static int NeedToBeCleared
     {
         get
         {
             int daysInThisMonth = DateTime.DaysInMonth(year, month);
-            int awardedCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + month, 0);
-            if (awardedCount <= 2)
+            int awardedCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (year * 100 + month), 0);
+            if (awardedCount <= 1)
                 return 10;
             else
                 return daysInThisMonth - 20;
@@ -155,8 +155,7 @@ public class DailyPuzzle
 
     public static bool IsToday
     {
-        // Compares the day of month only, so the same day number in another month also counts.
-        get { return day == DateTime.Now.Day; }
+        get { return year == DateTime.Now.Year && month == DateTime.Now.Month && day == DateTime.Now.Day; }
     }
 
     public static void RefreshPack()

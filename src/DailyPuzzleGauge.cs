@@ -50,9 +50,8 @@ public class DailyPuzzleGauge : MonoBehaviour
         coShow = StartCoroutine(CoShow());
         gift.GetComponent<BoxCollider>().enabled = false;
 
-        // The reward counter is keyed by month number only, so it is shared by the same month in
-        // every year.
-        var rewardCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + DailyPuzzle.month, 0);
+        // The reward counter is keyed by year and month, as DailyPuzzle keys it.
+        var rewardCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), 0);
         minus = false;
         // The gift is clickable when Cleared is negative or exactly equals the goal, and fewer
         // than 3 rewards have been taken this month.
@@ -73,7 +72,7 @@ public class DailyPuzzleGauge : MonoBehaviour
     System.Collections.IEnumerator CoShow()
     {
         // When all 3 rewards have been taken, the bar shows full (420) no matter the progress.
-        var rewardCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + DailyPuzzle.month, 0);
+        var rewardCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), 0);
         if (rewardCount == 3)
         {
             label.text = DailyPuzzle.NeedToBeCleared + "/" + DailyPuzzle.NeedToBeCleared;
@@ -102,12 +101,14 @@ public class DailyPuzzleGauge : MonoBehaviour
         // Step per frame, assuming 60 fps, so the fill takes about dur seconds.
         float diff = (float)(((float)(end - start) / dur) / 60.0f);
 
-        bar.dimensions = new Vector2(start, 35);
+        bar.dimensions = new Vector2(diff <= 0.0f ? end : start, 35);
 
-        // The bar only ever grows with animation. A smaller value is set at once, and the label
-        // keeps the text from Refresh.
+        // The bar only ever grows with animation. A smaller value is set at once, with its label.
         if (diff <= 0.0f)
+        {
+            label.text = cleared + "/" + DailyPuzzle.NeedToBeCleared;
             yield break;
+        }
 
 
         while (start < end)
@@ -124,8 +125,8 @@ public class DailyPuzzleGauge : MonoBehaviour
     {
         // The count is incremented and saved before the reward popup appears, so closing the popup
         // does not make the gift claimable again.
-        var cleared = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + DailyPuzzle.month, 0);
-        PlayerPrefs.SetInt("dailyPuzzleRewardCount" + DailyPuzzle.month, cleared + 1);
+        var cleared = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), 0);
+        PlayerPrefs.SetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), cleared + 1);
         PlayerPrefs.Save();
 
 

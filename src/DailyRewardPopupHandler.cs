@@ -74,7 +74,7 @@ public class DailyRewardPopupHandler : MonoBehaviour, IPopupWnd
 		DRIcons.ForEach(i => i.RefreshUI());
 	}
 
-	public void OnLeavePopup() { }
+	public void OnLeavePopup() { InputManagerWithStylusPen.onMouseDown -= Skip; }
 
 	void OnEscape()
 	{
@@ -91,9 +91,11 @@ public class DailyRewardPopupHandler : MonoBehaviour, IPopupWnd
 	{
 		BMSoundHelper.Play("button_click", false, 1f);
 		var dailyRewardDay = DailyReward.GetRewardDay(default(DateTime));
-		// A day outside 0..6 grants 3 hints instead of indexing rewardHintCount.
+		// A day outside 0..6 grants 3 hints instead of indexing rewardHintCount, and shows the
+		// nearest day's icon, as CoSkip does.
 		var hintCount = (dailyRewardDay < 0 || dailyRewardDay >= 7) ? 3 : DailyReward.rewardHintCount[dailyRewardDay];
 		getBtn.GetComponent<BoxCollider>().enabled = false;
+		rewardBtn.GetComponent<BoxCollider>().enabled = false;
 		DailyReward.Receive(-1);
 		Wallet.Gain("hint", hintCount, "attend");
 
@@ -102,7 +104,7 @@ public class DailyRewardPopupHandler : MonoBehaviour, IPopupWnd
 		if (enableSkip)
 			InputManagerWithStylusPen.onMouseDown += Skip;
 
-		getAnimation = StartCoroutine(CoGetAnimation(DRIcons[dailyRewardDay]));
+		getAnimation = StartCoroutine(CoGetAnimation(DRIcons[Mathf.Clamp(dailyRewardDay, 0, 6)]));
 	}
 
 	void OnClickRewardBtn()

@@ -109,6 +109,7 @@ public class Director : MonoBehaviour
 	void Start()
 	{
 		Wallet.itemChangedCallback += OnMsgItemChange;
+		ControlCenter.OnMessageArrived += OnMessageArrived;
 
 		if (Player.EnableNoti)
 		{

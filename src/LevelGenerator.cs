@@ -350,7 +350,7 @@ public class LevelGenerator : MonoBehaviour
             }
             // Hard cap of 17 flows, matching the upper limit enforced for maxFlowCount in
             // Generate.
-            if (flows.Count >= 17)
+            if (flows.Count > 17)
             {
                 return false;
             }

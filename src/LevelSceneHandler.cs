@@ -70,6 +70,7 @@ public class LevelSceneHandler : MonoBehaviour, IGameScene, IScrollLevel, IScrol
 		
         // 초기화, 생성
         pageList.ForEach(p => p.Clean());
+        pageList.Clear();
         // Assumes pageCount never exceeds the five configured pages, or customPages[i] runs out of
         // range.
         for (int i = 0; i < pageCount; i++) {

@@ -768,7 +768,7 @@ public class Logic : MonoBehaviour
             return;
         }
 
-        this.StartCoroutine(CoShineEmptyTiles(_colorIdx));
+        this.StartCoroutine("CoShineEmptyTiles", _colorIdx);
     }
 
     void ShineTiles(int _colorIdx)
@@ -780,7 +780,7 @@ public class Logic : MonoBehaviour
             return;
         }
 
-        this.StartCoroutine(CoShineTiles(_colorIdx));
+        this.StartCoroutine("CoShineTiles", _colorIdx);
     }
 
     IEnumerator CoShineEmptyTiles(int _colorIdx)

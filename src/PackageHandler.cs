@@ -81,15 +81,14 @@ public class PackageHandler : MonoBehaviour
     public void Apply()
     {
         // Rebuilds the list ordered by each pack's order field. Orders must be exactly 0..n-1, or
-        // First throws on the gap.
+        // First gives null for the gap.
         var _packs = (basicPacks.Concat(bonusPacks)).Concat(premiumPacks).ToList();
         List<PackageInfo> packs = new List<PackageInfo>();
         for (int i = 0; i < _packs.Count; i++)
         {
             packs.Add(_packs.First(p => p.order == i));
         }
-        // This can only be reached when every order 0..n-1 was found, so a duplicate order throws
-        // above rather than logging here.
+        // A duplicate order leaves a gap, so its null entry throws here rather than logging.
         if (packs.Select(p => p.order).Distinct().Count() != packs.Count)
         {
             Debug.LogWarning("The orders are overlapped!");
@@ -108,8 +107,9 @@ public class PackageHandler : MonoBehaviour
                 pack.color = pi.color.ToString("g");
             if (pack.unlockLevelNumber != pi.unlockLevelNumber)
                 pack.unlockLevelNumber = pi.unlockLevelNumber;
-            // The key is rewritten from the edited order, but pack.num keeps its old value.
+            // The key and num are rewritten from the edited order.
             pack.key = "packs.packs." + pi.order;
+            pack.num = pi.order;
 
             packages.Add(pack);
         });

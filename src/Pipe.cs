@@ -75,13 +75,13 @@ public class Pipe : MonoBehaviour {
 	private int nextIdx = -1;
 
 	/// <summary>
-	/// thisIdx is not cleared, so Set with the same prev and next but a new cell index still
-	/// redraws.
+	/// All indexes are cleared, so the next Set redraws whatever it is given.
 	/// </summary>
 	public void Reset()
 	{
 		colorIdx = -1;
 		prevIdx = -1;
+		thisIdx = -1;
 		nextIdx = -1;
 
 		if (tileCollider == null) {
@@ -173,10 +173,10 @@ public class Pipe : MonoBehaviour {
 
 		if (isOnlyDir1Exists || isOnlyDirXExists)
 		{
-			// The ring in/out choice depends on whether the neighbouring cell index is higher or
-			// lower than this one.
-			endRingIn.SetActive(_nextIdx - _thisIdx > 0);
-			endRingOut.SetActive(_nextIdx - _thisIdx < 0);
+			// The ring in/out choice depends on whether the line runs toward higher or lower cell
+			// indexes, from the one neighbour there is, as on a bent piece.
+			endRingIn.SetActive(isOnlyDir1Exists ? _nextIdx - _thisIdx > 0 : _thisIdx - _prevIdx > 0);
+			endRingOut.SetActive(isOnlyDir1Exists ? _nextIdx - _thisIdx < 0 : _thisIdx - _prevIdx < 0);
 		}
 
 		if (isBent)

@@ -480,8 +480,8 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 			bestLabel.text = "Best: " + Logic.moveCount.ToString();
 
 		// Clearing the last level of the pack sends Next to the package screen instead of the next
-		// level.
-		bool isPackClear = levelIdx == DataContainer<Data.Root>.Data.packs[packIdx].levels.Length-1;
+		// level. A daily level is never a pack clear.
+		bool isPackClear = status != PLAYSCENE_STATUS.DAILY && levelIdx == DataContainer<Data.Root>.Data.packs[packIdx].levels.Length-1;
 
         // 게임 플레이타임 체크 (시작~클리어)
         elapseTime = Time.time - startTime;
@@ -931,8 +931,11 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 
 		BMSoundHelper.Play("button_back", autoRelease: false);
 
-		// Escape goes to the package screen only when the level was entered from MainScene.
-		if(lastSceneName.Equals("MainScene")) // 메인에서 진입한 경우에만
+		// Escape goes back to the daily puzzle from a daily level, as Back does, and to the package
+		// screen only when the level was entered from MainScene.
+		if(status == PLAYSCENE_STATUS.DAILY)
+			Scene.ChangeTo ("DailyPuzzleScene", "PlayScene");
+		else if(lastSceneName.Equals("MainScene")) // 메인에서 진입한 경우에만
 			Scene.ChangeTo ("PackageScene", CurrentPack);
 		else
 			Scene.ChangeTo ("LevelScene", new object[]{DataContainer<Data.Root>.Data.packs[packIdx], "PlayScene"});

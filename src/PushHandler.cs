@@ -97,9 +97,9 @@ public class PushHandler : MonoBehaviour {
 				saturday && weekday == DayOfWeek.Saturday || 
 				sunday && weekday == DayOfWeek.Sunday)
 			{
-				// Weekday and day-of-month matches carry no sendingHour, so they fall at midnight;
-				// a day matching both lists is added twice.
-				dateList.Add(date);
+				// Weekday and day-of-month matches fall at sendingHour too; a day matching both lists
+				// is added twice.
+				dateList.Add(date.AddHours(sendingHour));
 			}
 
 			if( date1 && date.Day == 1 || 
@@ -131,7 +131,7 @@ public class PushHandler : MonoBehaviour {
 				date27 && date.Day == 27 ||
 				date28 && date.Day == 28)
 			{
-				dateList.Add(date);
+				dateList.Add(date.AddHours(sendingHour));
 			}
 				
 		}

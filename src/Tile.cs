@@ -215,7 +215,13 @@ public class Tile : BMRecycler
 	{
 		if (!gameObject.activeInHierarchy) return;
 		// This coroutine is not stored in shine, so StopCoroutine(shine) does not end it; it stops
-		// only through tryBreak.
+		// only through tryBreak. A blink already running goes on, its pending break withdrawn,
+		// rather than a second one starting beside it that no press could end.
+		if (onCoShineEmpty)
+		{
+			tryBreak = false;
+			return;
+		}
 		StartCoroutine(CoShineEmpty());
 	}
 	public void ShineColoredCover()

@@ -47,11 +47,22 @@ public class DailyTests
 			GameHarness.Run("press tile#" + (f[0] + 1), "drag " + string.Join(" ", f.Skip(1).Select(i => "tile#" + (i + 1))), "release");
 	}
 
+	static string Gauge() { return Engine.Describe(Engine.Find(Scene.CurrentScene(), "gauge")); }
+
 	[Fact]
 	public void ClearingADaysLevelsStarsTheDayAndTheGaugeCountsIt()
 	{
+		// a player who started last month, and took a reward in this month last year
 		GameHarness.Start();
-		DateTime today = DateTime.Now.Date;
+		DateTime today = DateTime.Now.Date, last = today.AddDays(1 - today.Day).AddMonths(-1);
+		PlayerPrefs.SetInt("startYear", last.Year);
+		PlayerPrefs.SetInt("startMonth", last.Month);
+		GameHarness.Start(false);
+		DailyPuzzle.year = today.Year - 1;
+		DailyPuzzle.DailyPuzzleRewardCount = 1;
+		PlayDay(today);
+		GameHarness.Run("back");
+		Assert.Equal("DailyPuzzleScene", Front());
 		var levels = PlayDay(today);
 		Assert.Equal(DailyPuzzleLevelManager.GetLevelNumByDayOfWeek(today.DayOfWeek), levels.Length);
 		Assert.Equal(levels.Select(l => l.key), DailyPuzzleLevelManager.GetList(today).Select(l => l.key));
@@ -67,8 +78,19 @@ public class DailyTests
 		GameHarness.Wait(2);
 		GameObject scene = Scene.CurrentScene(), day = Engine.Find(scene, "dailyPuzzleDay#" + today.Day);
 		Assert.NotNull(Engine.Find(day, "star"));
-		Assert.Contains("label \"1/10\"", Engine.Describe(Engine.Find(scene, "gauge")));
+		Assert.Contains("label \"1/10\"", Gauge());
 		Assert.Contains("CLEARED", Engine.Describe(Engine.Find(scene, "playBtn")));
+		// last month with two days cleared, then back: the gauge comes down to this month's one
+		foreach (DateTime d in new[] { last, last.AddDays(1) })
+			DailyPuzzleLevelManager.SetIsCleared(d, DailyPuzzleLevelManager.GetLevelNumByDayOfWeek(d.DayOfWeek));
+		GameHarness.Run("click OnClickLeft leftArrow", "wait 2");
+		Assert.Contains("label \"2/10\"", Gauge());
+		GameHarness.Run("click OnClickRight rightArrow", "wait 2");
+		Assert.Contains("label \"1/10\"", Gauge());
+		// two rewards taken: the third takes the rest of the month
+		DailyPuzzle.DailyPuzzleRewardCount = 2;
+		Scene.ChangeTo("DailyPuzzleScene", "MainScene");
+		Assert.Contains("/" + (DateTime.DaysInMonth(today.Year, today.Month) - 20) + "\"", Gauge());
 	}
 
 	[Fact]
@@ -116,5 +138,10 @@ public class DailyTests
 		GameHarness.Start(false);
 		Assert.Equal(0, DailyReward.GetRewardDay(default(DateTime)));
 		Assert.Equal(DailyReward.rewardHintCount[0], Get());
+		// the last day, and midnight passes while the popup is up: 3 hints, and the popup closes
+		SetRewardStart(DateTime.Now.AddDays(-6));
+		GameHarness.Start(false);
+		SetRewardStart(DateTime.Now.AddDays(-7));
+		Assert.Equal(3, Get());
 	}
 }

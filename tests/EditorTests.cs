@@ -101,4 +101,31 @@ public class EditorTests
 			Directory.Delete(root, true);
 		}
 	}
+
+	/// <summary>The pack list tool writes each pack with the order given in the inspector, as its key and its number.</summary>
+	[Fact]
+	public void ApplyWritesTheEditedPackOrder()
+	{
+		GameHarness.Start();
+		Scene.ChangeTo("EditorScene", null);
+		Engine.Step(10);
+		// Apply writes beside a copy of the data folder, never into the repository's Assets/.
+		string repo = Directory.GetCurrentDirectory(), root = Path.Combine(Path.GetTempPath(), "editortest-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(root, "Assets/Data/text/MASTER"));
+		foreach (string f in Directory.GetFiles("Assets/Data/text/MASTER", "*.txt"))
+			File.Copy(f, Path.Combine(root, f));
+		try
+		{
+			Directory.SetCurrentDirectory(root);
+			GameHarness.Run("set packageHandler basicPacks[1].order 3", "set packageHandler basicPacks[2].order 1", "call packageHandler Apply");
+			Package[] packs = JsonFx.Json.JsonReader.Deserialize<Package[]>(File.ReadAllText("Assets/Data/text/packs.txt"));
+			Assert.Equal(new[] { "tutorial", "regular2", "art", "regular" }, packs.Take(4).Select(p => p.name));
+			Assert.All(packs, p => Assert.Equal("packs.packs." + p.num, p.key));
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(repo);
+			Directory.Delete(root, true);
+		}
+	}
 }

@@ -107,6 +107,9 @@ public class PlayTests
 		Engine.Step(2);
 		Assert.Equal(new List<int> { 24, 23, 22, 21, 20, 15, 10 }, Line(0));
 		Assert.Equal(new List<int> { 12, 17 }, Line(4));
+		// the end at 17, reached from 12 above it, rings inward as the start at 12 does
+		Assert.NotNull(Engine.Find(TileUtil.GetTile(17).gameObject, "endRingIn"));
+		Assert.NotNull(Engine.Find(TileUtil.GetTile(12).gameObject, "endRingIn"));
 	}
 
 	[Fact]

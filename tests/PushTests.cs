@@ -35,7 +35,7 @@ public class PushTests
 		push.specificDates.Clear();
 		push.monday = true;
 		push.date15 = true;
-		var expected = Enumerable.Range(0, 30).Select(i => DateTime.Now.Date.AddDays(i)).Where(d => d.DayOfWeek == DayOfWeek.Monday || d.Day == 15);
+		var expected = Enumerable.Range(0, 30).Select(i => DateTime.Now.Date.AddDays(i)).Where(d => d.DayOfWeek == DayOfWeek.Monday || d.Day == 15).Select(d => d.AddHours(10));
 		Assert.Equal(expected.OrderBy(d => d), push.GetDateList().OrderBy(d => d));
 	}
 

@@ -14,6 +14,9 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) =>
 			StartCoroutine(Engine.Invoke(this, methodName, null, out _) as IEnumerator, methodName);
 
+		public Coroutine StartCoroutine(string methodName, object value) =>
+			StartCoroutine(Engine.Invoke(this, methodName, value, out _) as IEnumerator, methodName);
+
 		Coroutine StartCoroutine(IEnumerator routine, string methodName)
 		{
 			if (routine == null) return null;

@@ -50,6 +50,7 @@ namespace PriveLio.Promotion
                 MoPubManager.Initializing = true;
                 MoPubAndroid.InitializeSdk(interstitialKey);
             }
+            if (MoPubAndroid.IsSdkInitialized) Initialize();
 
         }
 
@@ -184,7 +185,7 @@ namespace PriveLio.Promotion
         private void OnInterstitialFailedEvent(string adUnitId, string errorCode)
         {
             // After a failure the adapter reports false and then tries a fresh request 30 seconds
-            // later.
+            // later, unless a load has started since.
             status = Status.Init;
             Destroy();
             Platform.SafeCallback(admanagerCallback.OnAdLoad, false);
@@ -192,7 +193,6 @@ namespace PriveLio.Promotion
 
             // try again...
             TaskManager.DoSecondsAfter(() => {
-                status = Status.Init;
                 this.Load();
             }, 30f);
         }
@@ -287,6 +287,7 @@ namespace PriveLio.Promotion
             MoPubManager.OnRewardedVideoClickedEvent += OnAdLeavingApplication;
             MoPubManager.OnRewardedVideoClosedEvent += OnAdClosed;
             MoPubManager.OnRewardedVideoReceivedRewardEvent += OnAdRewarded;
+            if (MoPubAndroid.IsSdkInitialized) Initialize();
         }
 
         public override bool IsLoadedImpl()
@@ -351,9 +352,9 @@ namespace PriveLio.Promotion
                 return;
             }
             
-            // Only a load from Init sends a request. Any other status reports false and checks
-            // again every 3 seconds. Status is not changed here, so repeated calls before the load
-            // event each send a request.
+            // Only a load from Init sends a request, and it sets Loading, so repeated calls before
+            // the load event send none. Any other status reports false and checks again 3 seconds
+            // later, loading then only if the status is back at Init.
             if (status != Status.Init)
             {
                 if (adManagerLoadCallback != null) adManagerLoadCallback(false);
@@ -361,7 +362,7 @@ namespace PriveLio.Promotion
                 // try again...
                 TaskManager.DoSecondsAfter(() =>
                 {
-                    this.Load();
+                    if (status == Status.Init) this.Load();
                 }, 3f);
 
                 return;
@@ -371,6 +372,7 @@ namespace PriveLio.Promotion
             {
                 admanagerCallback.OnAdLoad = adManagerLoadCallback;
             }
+            status = Status.Loading;
             MoPubAndroid.RequestRewardedVideo(unitId);
         }
 
@@ -378,18 +380,17 @@ namespace PriveLio.Promotion
         {
             Debugger.Log("MoPubVideoImpl] Video.Show()");
             DWATTHelper.logEvent("impression_v3", "chance", zone, networkAdapterName, AdType);
-            if (adManagerRewardedCallback != null)
-            {
-                admanagerCallback.OnRewarded = adManagerRewardedCallback;
-            }
-
-
-            // When no ad is loaded, only OnAdClosed (if set) hears false. The reward callback set
-            // above stays stored until a later close.
+            // When no ad is loaded, OnAdClosed (if set) and the reward callback hear false at
+            // once, and the reward callback is not stored.
             if (IsLoaded == false)
             {
                 if (admanagerCallback.OnAdClosed != null) admanagerCallback.OnAdClosed(false);
+                if (adManagerRewardedCallback != null) adManagerRewardedCallback(false);
                 return;
+            }
+            if (adManagerRewardedCallback != null)
+            {
+                admanagerCallback.OnRewarded = adManagerRewardedCallback;
             }
             alBak = AudioListener.pause;
             status = Status.Show;
@@ -458,10 +459,12 @@ namespace PriveLio.Promotion
         {
             Debugger.Log("MoPubVideoImpl] OnAdClosed");
 
+            // The click is read now: it is cleared below, before the queued logging runs.
+            bool clicked = didClicked;
             TaskManager.ExecuteOnMainThread(() =>
             {
-                DWATTHelper.logEvent("impression_v3", (didClicked ? "success" : "fail"), targetZone, networkAdapterName, (AdType));
-                if (didClicked)
+                DWATTHelper.logEvent("impression_v3", (clicked ? "success" : "fail"), targetZone, networkAdapterName, (AdType));
+                if (clicked)
                 {
                     AppsFlyer.trackRichEvent("af_ad_clicked", new Dictionary<string, string>() { { "af_ad_type", "rewardvideo" }, { "af_ad_network", networkAdapterName }, { "af_ad_zone", "rewardvideo" } });
                 }

@@ -23,16 +23,30 @@ namespace PriveLio.Promotion
 				MoPubManager.Initializing = true;
 				MoPubAndroid.InitializeSdk(this.unitId);
 			}
+			// An SDK started earlier sends no initialized event to this instance.
+			if (MoPubAndroid.IsSdkInitialized) {
+				InitMoPub();
+			}
 		}
 		public MoPubBannerImpl(string network, bool bannerOnBottom, string unitId) {
 			this.unitId = unitId;
+			this.bannerOnBottom = bannerOnBottom;
 			this.networkInConfig = "mopub";
+			networkAdapterName = "mopub";
 			MoPubManager.OnSdkInitializedEvent += OnSdkInitializedEvent;
 			MoPubManager.OnAdLoadedEvent += OnAdLoadedEvent;
 			MoPubManager.OnAdFailedEvent += OnAdFailedEvent;
 			MoPubManager.OnAdClickedEvent += OnAdClickedEvent;
 			MoPubManager.OnAdExpandedEvent += OnAdExpandedEvent;
 			MoPubManager.OnAdCollapsedEvent += OnAdCollapsedEvent;
+
+			if (!MoPubAndroid.IsSdkInitialized && !MoPubManager.Initializing) {
+				MoPubManager.Initializing = true;
+				MoPubAndroid.InitializeSdk(this.unitId);
+			}
+			if (MoPubAndroid.IsSdkInitialized) {
+				InitMoPub();
+			}
 		}
 
 		public override bool IsVisibleImpl() {
@@ -101,7 +115,7 @@ namespace PriveLio.Promotion
 			}
 			status = Status.Loading;
 
-			MoPubAndroid.CreateBanner(unitId, MoPubBase.AdPosition.BottomCenter);
+			MoPubAndroid.CreateBanner(unitId, bannerOnBottom ? MoPubBase.AdPosition.BottomCenter : MoPubBase.AdPosition.TopCenter);
         }
         
         public override void Show() {
@@ -127,6 +141,7 @@ namespace PriveLio.Promotion
 		private string unitId;
 		private string networkInConfig, networkAdapterName;
 		private bool initialized;
+		private bool bannerOnBottom = true;
 
 		private Status status = Status.None;
 
@@ -151,12 +166,18 @@ namespace PriveLio.Promotion
 
 		private void OnAdLoadedEvent(string adUnitId, float height) {
 			Debugger.Log("MoPubBannerImpl] OnAdLoadedEvent");
+			if (adUnitId != unitId) {
+				return;
+			}
 			status = Status.Loaded;
 			Platform.SafeCallback<bool>(admanagerCallback.OnAdLoad, true);
 		}
 
 		private void OnAdFailedEvent(string adUnitId, string error) {
 			Debugger.Log("MoPubBannerImpl] OnAdFailedEvent");
+			if (adUnitId != unitId) {
+				return;
+			}
 			// Falling back to Init makes the banner loadable again, so Load or Reload can retry.
 			status = Status.Init;
 			Platform.SafeCallback<bool>(admanagerCallback.OnAdLoad, false);
