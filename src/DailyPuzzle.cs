@@ -60,7 +60,7 @@ public class DailyPuzzle
         get
         {
             int clearedCount = DayInMonthList.Where(IsDayClear).Count();
-            int awardedCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (year * 100 + month), 0);
+            int awardedCount = DailyPuzzleRewardCount;
 
             int result = clearedCount - awardedCount * 10;
 
@@ -78,7 +78,7 @@ public class DailyPuzzle
         get
         {
             int daysInThisMonth = DateTime.DaysInMonth(year, month);
-            int awardedCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (year * 100 + month), 0);
+            int awardedCount = DailyPuzzleRewardCount;
             if (awardedCount <= 1)
                 return 10;
             else

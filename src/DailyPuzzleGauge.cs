@@ -50,8 +50,7 @@ public class DailyPuzzleGauge : MonoBehaviour
         coShow = StartCoroutine(CoShow());
         gift.GetComponent<BoxCollider>().enabled = false;
 
-        // The reward counter is keyed by year and month, as DailyPuzzle keys it.
-        var rewardCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), 0);
+        var rewardCount = DailyPuzzle.DailyPuzzleRewardCount;
         minus = false;
         // The gift is clickable when Cleared is negative or exactly equals the goal, and fewer
         // than 3 rewards have been taken this month.
@@ -72,7 +71,7 @@ public class DailyPuzzleGauge : MonoBehaviour
     System.Collections.IEnumerator CoShow()
     {
         // When all 3 rewards have been taken, the bar shows full (420) no matter the progress.
-        var rewardCount = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), 0);
+        var rewardCount = DailyPuzzle.DailyPuzzleRewardCount;
         if (rewardCount == 3)
         {
             label.text = DailyPuzzle.NeedToBeCleared + "/" + DailyPuzzle.NeedToBeCleared;
@@ -125,9 +124,7 @@ public class DailyPuzzleGauge : MonoBehaviour
     {
         // The count is incremented and saved before the reward popup appears, so closing the popup
         // does not make the gift claimable again.
-        var cleared = PlayerPrefs.GetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), 0);
-        PlayerPrefs.SetInt("dailyPuzzleRewardCount" + (DailyPuzzle.year * 100 + DailyPuzzle.month), cleared + 1);
-        PlayerPrefs.Save();
+        DailyPuzzle.DailyPuzzleRewardCount++;
 
 
         getReward.gameObject.SetActive(true);
