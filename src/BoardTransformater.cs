@@ -88,9 +88,7 @@ public class BoardTransformater {
     {
         // Inverse of the split above: index = x + y * maxX, so values above 255 would wrap in the
         // byte cast.
-        var result = vectsList.Select(vecList => vecList.Select(vec => { return (byte)(vec.x + (vec.y * Board.maxX)); }).ToList()).Select(flowList => flowList.ToArray()).ToArray();
-
-        return result;
+        return vectsList.Select(vecList => vecList.Select(vec => { return (byte)(vec.x + (vec.y * Board.maxX)); }).ToList()).Select(flowList => flowList.ToArray()).ToArray();
     }
 
     private static void RotateRightAngle(List<List<Vector2>> vectsList)

@@ -62,9 +62,7 @@ public class DailyPuzzle
             int clearedCount = DayInMonthList.Where(IsDayClear).Count();
             int awardedCount = DailyPuzzleRewardCount;
 
-            int result = clearedCount - awardedCount * 10;
-
-            return result;
+            return clearedCount - awardedCount * 10;
         }
 
     }
@@ -170,8 +168,6 @@ public class DailyPuzzle
 
         List<Data.Level> tempLs = GetLevelList(TheDate);
 
-        string str = string.Empty;
-
         for (int i = 0; i < levelCountOfForThisDay; i++)
         {
             pack.levels[i] = tempLs[i];
@@ -187,15 +183,13 @@ public class DailyPuzzle
         get {
 
             int clearedCount = DayInMonthList.Where(IsDayClear).Count();
-            int temp = DateTime.Now.Day - clearedCount;
-            return temp;
+            return DateTime.Now.Day - clearedCount;
         }
     }
 
 
     static List<Data.Level> GetLevelList(DateTime date)
     {
-        List<Data.Level> result = DailyPuzzleLevelManager.GetList(date);
         return DailyPuzzleLevelManager.GetList(date);
     }
 

@@ -363,7 +363,7 @@ public class LevelGenerator : MonoBehaviour
         {
             // The board is full only when no cell is left unoccupied. An empty board array counts
             // as full.
-            return occupied.All(t => t == true);
+            return occupied.All(t => t);
         }
     }
 

@@ -121,9 +121,7 @@ public class Logic : MonoBehaviour
 
     public bool UseHint()
     {
-        bool b = hint.Use(pipeLines);
-
-        return b;
+        return hint.Use(pipeLines);
     } 
 
     public void ResetHint()

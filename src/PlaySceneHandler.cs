@@ -66,12 +66,10 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 	{
 		get
 		{
-			int filled = Board.tileList.Where(t => t.IsOccupied == true).Count;
+			int filled = Board.tileList.Where(t => t.IsOccupied).Count;
 			int total = Board.tileList.Count;
 			// Integer truncation, so 7 of 9 occupied tiles gives 77.
-			int percent = (int)((float)filled / (float)total * 100f);
-
-			return percent;
+			return (int)((float)filled / total * 100f);
 		}
 	}
 
@@ -473,8 +471,8 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 	{
 		// Good means the player used no more than the minimum number of moves. Best means there is
 		// no record yet (0) or the count is lower than the record.
-		bool isGood = CurrentLevel.MinMoveCount >= Logic.moveCount ? true : false;
-		bool isBest = CurrentLevel.record.bestMoveCount == 0 || CurrentLevel.record.bestMoveCount > Logic.moveCount ? true : false;
+		bool isGood = CurrentLevel.MinMoveCount >= Logic.moveCount;
+		bool isBest = CurrentLevel.record.bestMoveCount == 0 || CurrentLevel.record.bestMoveCount > Logic.moveCount;
 
 		if(isBest)
 			bestLabel.text = "Best: " + Logic.moveCount.ToString();
@@ -503,8 +501,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 			tileRootTfm.localScale = TileRootScale;
 			EnableBtn(true);
 
-			string str = result as string;
-			switch(str) {
+			switch(result as string) {
 			case "x":
 				if(!CurrentLevel.isArtLevel) { // 일반 레벨의 경우 레벨씬으로 이동.
 					if(status == PLAYSCENE_STATUS.DAILY)

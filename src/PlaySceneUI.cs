@@ -127,14 +127,14 @@ public class PlaySceneUI : MonoBehaviour
 
 		prev_sprite_bg.spriteName = curLevelIdx == 0 ? "btn_small_gray" : "btn_small_white";
 		BoxCollider prevCollider = prevBtn.GetComponent<BoxCollider>();
-		prevCollider.enabled = curLevelIdx == 0 ? false : true;
+		prevCollider.enabled = curLevelIdx != 0;
 
 		bool active = false;
 		// Daily: next opens only when this level is cleared and it is not the last. Otherwise next
 		// opens up to LastClearedLevelIdx and never past the last level; coming from EditorScene
 		// it stays off.
 		if (PlaySceneHandler.status == PLAYSCENE_STATUS.DAILY) active = DailyPuzzleLevelManager.GetIsCleared(DailyPuzzle.TheDate, curLevelIdx + 1) && curLevelIdx < DailyPuzzle.Pack.levels.Length - 1;
-		else if (!lastScene.Equals("EditorScene")) active = curLevelIdx == currentPack.levels.Length - 1 ? false : (curLevelIdx > currentPack.LastClearedLevelIdx ? false : true);
+		else if (!lastScene.Equals("EditorScene")) active = curLevelIdx == currentPack.levels.Length - 1 ? false : curLevelIdx <= currentPack.LastClearedLevelIdx;
 
 		next_sprite_bg.spriteName = active ? "btn_small_white" : "btn_small_gray";
 		BoxCollider nextCollider = nextBtn.GetComponent<BoxCollider>();
@@ -170,7 +170,7 @@ public class PlaySceneUI : MonoBehaviour
 	{
 		// A height/width ratio under 1.34 counts as tablet-shaped, e.g. 2732x2048 gives 1.33; a
 		// 16:9 phone gives 1.78.
-		bool ipadpro = (float)Screen.height / (float)Screen.width < 1.34f ? true : false;
+		bool ipadpro = (float)Screen.height / Screen.width < 1.34f;
 		anchorUL.localScale = Vector3.one * (ipadpro ? 0.7f : 1f);
 		anchorUR.localScale = Vector3.one * (ipadpro ? 0.7f : 1f);
 

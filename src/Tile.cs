@@ -238,10 +238,9 @@ public class Tile : BMRecycler
 		int cnt = 0;
 		do
 		{
-			int i;
 			// Even passes show half-transparent grey and odd passes the dark default, every 0.5
 			// seconds.
-			if ((i = cnt++) % 2 == 0)
+			if (cnt++ % 2 == 0)
 			{
 				var color = Color.grey;
 				cover.color = new UnityEngine.Color(color.r, color.g, color.b, color.a * 0.5f);
