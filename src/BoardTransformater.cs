@@ -76,8 +76,8 @@ public class BoardTransformater {
     {
         return flows.ToList().Select(flow => flow.ToList().Select(b => {
 
-            int x = (int)b % Board.maxX;
-            int y = (int)b / Board.maxY;
+            int x = b % Board.maxX;
+            int y = b / Board.maxY;
 
             return new Vector2(x, y);
 

@@ -98,7 +98,7 @@ public class DailyPuzzleGauge : MonoBehaviour
         }
         float end = 30f + 390f * cleared / DailyPuzzle.NeedToBeCleared;
         // Step per frame, assuming 60 fps, so the fill takes about dur seconds.
-        float diff = (float)(((float)(end - start) / dur) / 60.0f);
+        float diff = (end - start) / dur / 60.0f;
 
         bar.dimensions = new Vector2(diff <= 0.0f ? end : start, 35);
 

@@ -24,7 +24,7 @@ public class LocalTicketManager : MonoBehaviour
             string[] infos = lines[i].Split(',');
             // Key joins column 0, the ID, reward item and amount, so each ticket is granted at
             // most once per device.
-            string key = infos[0] + adid.ToString() + infos[2].ToString() + infos[3].ToString();
+            string key = infos[0] + adid + infos[2] + infos[3];
             
             // The ID match ignores case.
             if( infos[1].ToLower() == adid.ToLower() &&

@@ -25,9 +25,9 @@ public class PackageProgress : MonoBehaviour
 
         // The bar fills up to 170 units wide; 45 of 90 stars gives 85. MaxStarCount of zero gives
         // a non-finite width.
-        bar_center.dimensions = new Vector2(170f * pack.StarCount / (float)pack.MaxStarCount, 35f);
+        bar_center.dimensions = new Vector2(170f * pack.StarCount / pack.MaxStarCount, 35f);
         // The right cap moves from 1.2 to 3.3 as progress goes from empty to full.
-        bar_right.transform.localPosition = new Vector3(1.2f + ( 2.1f * pack.StarCount / (float)pack.MaxStarCount ), 0f, 0f);
+        bar_right.transform.localPosition = new Vector3(1.2f + ( 2.1f * pack.StarCount / pack.MaxStarCount ), 0f, 0f);
 
 
     }

@@ -416,7 +416,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 				// Logs a negative quality score for an unfinished attempt, from -99 up to -1.
 				// Example: MinMoveCount 10 and 4 moves gives (5/10)*99 = 49.5, so -49.5, truncated
 				// to -49. 9 moves gives 0, which is then clamped to -1.
-				quality = -(99f - ((float)Logic.moveCount + 1f) / (float)CurrentLevel.MinMoveCount * 99f);
+				quality = -(99f - (Logic.moveCount + 1f) / CurrentLevel.MinMoveCount * 99f);
 				quality = Mathf.Max(-99f, quality);
 				quality = Mathf.Min(quality, -1);
 				quality = (int)quality;
@@ -428,7 +428,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 			// Cleared levels log moves/MinMoveCount. A ratio of 1 or less is logged as is (8 moves
 			// for a minimum of 10 logs 0.8). Above 1 it is scaled by 25 and clamped to 1..99 (14
 			// moves for 10 gives 35).
-			quality = (float)Logic.moveCount / (float)CurrentLevel.MinMoveCount;
+			quality = (float)Logic.moveCount / CurrentLevel.MinMoveCount;
 			if (quality > 1)
 			{
 				quality *= 25f;
