@@ -27,7 +27,7 @@ public class TopOverlayHandler : MonoBehaviour, IUIOverlay
 	#region IUIOverlay implementation
 	public void OnEnterUIOveray(object param)
 	{
-		zoomValue = 3;
+		zoomValue = minZV;
 		UpdateUI();
 	}
 

@@ -2,7 +2,7 @@ using System.Linq;
 using PriveLio;
 using Xunit;
 
-/// <summary>Issue 3: the start boots the game to the main screen.</summary>
+/// <summary>The start boots the game to the main screen.</summary>
 [Collection("Game")]
 public class StartTests
 {
