@@ -161,16 +161,16 @@ public class DailyPuzzle
         pack = new Data.Package();
         pack.name = "dailyPuzzle";
 
-        // The weekday decides how many levels the day has. tempLs must hold at least that many or
+        // The weekday decides how many levels the day has. levelList must hold at least that many or
         // indexing throws.
-        var levelCountOfForThisDay = DailyPuzzleLevelManager.GetLevelNumByDayOfWeek(TheDate.DayOfWeek);
-        pack.levels = new Data.Level[levelCountOfForThisDay];
+        var levelCountForThisDay = DailyPuzzleLevelManager.GetLevelNumByDayOfWeek(TheDate.DayOfWeek);
+        pack.levels = new Data.Level[levelCountForThisDay];
 
-        List<Data.Level> tempLs = GetLevelList(TheDate);
+        List<Data.Level> levelList = GetLevelList(TheDate);
 
-        for (int i = 0; i < levelCountOfForThisDay; i++)
+        for (int i = 0; i < levelCountForThisDay; i++)
         {
-            pack.levels[i] = tempLs[i];
+            pack.levels[i] = levelList[i];
         }
     }
 

@@ -190,11 +190,11 @@ public class LevelGeneratorUtil : MonoBehaviour
     /// </summary>
     public int GetNextIdx(int startIdx, List<int> flow)
     {
-        bool xOdd = IsOdd(startIdx / gen.width);
-        bool yOdd = IsOdd(startIdx % gen.width);
+        bool yOdd = IsOdd(startIdx / gen.width);
+        bool xOdd = IsOdd(startIdx % gen.width);
         if (IsHorizonal(startIdx))
         {
-            if (yOdd)
+            if (xOdd)
                 return GetEmptyNearIdxFromHorizonal(startIdx, flow);
             // The right and up neighbours are not bounds-checked here, so the forced step must
             // never start on the last column or the top row.
@@ -206,7 +206,7 @@ public class LevelGeneratorUtil : MonoBehaviour
         }
         if (IsVertical(startIdx))
         {
-            if (xOdd)
+            if (yOdd)
                 return GetEmptyNearIdxFromVertical(startIdx, flow);
             if (!gen.occupied[startIdx + gen.width]) // if up idx is empty
             {
@@ -297,31 +297,31 @@ public class LevelGeneratorUtil : MonoBehaviour
     int GetEmptyNearIdxFromHorizonal(int startIdx, List<int> flow)
     {
         List<int> randomNumbers = GetRandomOrder(4);
-        int _startIdx = -1;
+        int nearIdx = -1;
         for (int i = 0; i < 4; i++)
         {
             switch (randomNumbers[i])
             {
                 case 0: // right
-                    _startIdx = startIdx + 1; // right
-                    if (!IsRightEnd(startIdx) && !gen.occupied[_startIdx] && IsAvoidOverlap(_startIdx, flow))
+                    nearIdx = startIdx + 1; // right
+                    if (!IsRightEnd(startIdx) && !gen.occupied[nearIdx] && IsAvoidOverlap(nearIdx, flow))
                         return startIdx + 1;
                     break;
                 case 1: // up
-                    _startIdx = startIdx + gen.width; // up
+                    nearIdx = startIdx + gen.width; // up
                     // A HORIZONAL piece may not step vertically into another HORIZONAL cell;
                     // moving sideways has no such limit.
-                    if (!IsTopEnd(startIdx) && !gen.occupied[_startIdx] && !IsHorizonal(_startIdx) && IsAvoidOverlap(_startIdx, flow))
+                    if (!IsTopEnd(startIdx) && !gen.occupied[nearIdx] && !IsHorizonal(nearIdx) && IsAvoidOverlap(nearIdx, flow))
                         return startIdx + gen.width;
                     break;
                 case 2: // left
-                    _startIdx = startIdx - 1; // left
-                    if (!IsLeftEnd(startIdx) && !gen.occupied[_startIdx] && IsAvoidOverlap(_startIdx, flow))
+                    nearIdx = startIdx - 1; // left
+                    if (!IsLeftEnd(startIdx) && !gen.occupied[nearIdx] && IsAvoidOverlap(nearIdx, flow))
                         return startIdx - 1;
                     break;
                 case 3: // down
-                    _startIdx = startIdx - gen.width; // down
-                    if (!IsDownEnd(startIdx) && !gen.occupied[_startIdx] && !IsHorizonal(_startIdx) && IsAvoidOverlap(_startIdx, flow))
+                    nearIdx = startIdx - gen.width; // down
+                    if (!IsDownEnd(startIdx) && !gen.occupied[nearIdx] && !IsHorizonal(nearIdx) && IsAvoidOverlap(nearIdx, flow))
                         return startIdx - gen.width;
                     break;
             }
@@ -332,31 +332,31 @@ public class LevelGeneratorUtil : MonoBehaviour
     int GetEmptyNearIdxFromVertical(int startIdx, List<int> flow)
     {
         List<int> randomNumbers = GetRandomOrder(4);
-        int _startIdx = -1;
+        int nearIdx = -1;
         for (int i = 0; i < 4; i++)
         {
             switch (randomNumbers[i])
             {
                 case 0: // right
-                    _startIdx = startIdx + 1; // right
+                    nearIdx = startIdx + 1; // right
                     // Mirror rule: a VERTICAL piece may not step sideways into another VERTICAL
                     // cell.
-                    if (!IsRightEnd(startIdx) && !gen.occupied[_startIdx] && !IsVertical(_startIdx) && IsAvoidOverlap(_startIdx, flow))
+                    if (!IsRightEnd(startIdx) && !gen.occupied[nearIdx] && !IsVertical(nearIdx) && IsAvoidOverlap(nearIdx, flow))
                         return startIdx + 1;
                     break;
                 case 1: // up
-                    _startIdx = startIdx + gen.width; // up
-                    if (!IsTopEnd(startIdx) && !gen.occupied[_startIdx] && IsAvoidOverlap(_startIdx, flow))
+                    nearIdx = startIdx + gen.width; // up
+                    if (!IsTopEnd(startIdx) && !gen.occupied[nearIdx] && IsAvoidOverlap(nearIdx, flow))
                         return startIdx + gen.width;
                     break;
                 case 2: // left
-                    _startIdx = startIdx - 1; // left
-                    if (!IsLeftEnd(startIdx) && !gen.occupied[_startIdx] && !IsVertical(_startIdx) && IsAvoidOverlap(_startIdx, flow))
+                    nearIdx = startIdx - 1; // left
+                    if (!IsLeftEnd(startIdx) && !gen.occupied[nearIdx] && !IsVertical(nearIdx) && IsAvoidOverlap(nearIdx, flow))
                         return startIdx - 1;
                     break;
                 case 3: // down
-                    _startIdx = startIdx - gen.width; // down
-                    if (!IsDownEnd(startIdx) && !gen.occupied[_startIdx] && IsAvoidOverlap(_startIdx, flow))
+                    nearIdx = startIdx - gen.width; // down
+                    if (!IsDownEnd(startIdx) && !gen.occupied[nearIdx] && IsAvoidOverlap(nearIdx, flow))
                         return startIdx - gen.width;
                     break;
             }
@@ -581,9 +581,9 @@ public class LevelGeneratorUtil : MonoBehaviour
             return false;
         }
         bool onHorizon = prev % gen.width < (gen.width - 2) && next - prev == 2;
-        bool onVertical = next % gen.width < (gen.width - 2) && prev - next == 2;
+        bool onHorizonReversed = next % gen.width < (gen.width - 2) && prev - next == 2;
         var distanceAway = Math.Abs(next - prev) == gen.width * 2;
-        var isMiddleAcquired = onHorizon || onVertical || distanceAway;
+        var isMiddleAcquired = onHorizon || onHorizonReversed || distanceAway;
         if (isMiddleAcquired)
         {
             midNumber = _midNumber;

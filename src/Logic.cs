@@ -554,12 +554,12 @@ public class Logic : MonoBehaviour
         {
             for (int j = 0; j < fullFlow.Count; j++)
             {
-                Tile flowVar = TileUtil.GetTile(fullFlow[j]);
+                Tile flowTile = TileUtil.GetTile(fullFlow[j]);
 
-                if (pipeLines[i].Contains(flowVar))
+                if (pipeLines[i].Contains(flowTile))
                 {
                     pipeLines[_colorIdx].ForEach(t => t.UnColorFloor());
-                    DeletePipeThisAndAfter(flowVar, i);
+                    DeletePipeThisAndAfter(flowTile, i);
                 }
             }
         }

@@ -151,32 +151,32 @@ public class Pipe : MonoBehaviour {
 		DIR nextDir = nextIdx == -1 ? DIR.NULL : TileUtil.GetDir(thisIdx, nextIdx);
 		// True only when both neighbours exist, meaning a middle segment; with one neighbour the
 		// tile is an end cap.
-		bool prevExists = prevDir != DIR.NULL && nextDir != DIR.NULL;
-		bool isStraight = prevExists && prevDir == nextDir;
-		bool isBent = prevExists && !isStraight;
+		bool bothExist = prevDir != DIR.NULL && nextDir != DIR.NULL;
+		bool isStraight = bothExist && prevDir == nextDir;
+		bool isBent = bothExist && !isStraight;
 
-		bool isOnlyDir1Exists = prevDir == DIR.NULL && nextDir != DIR.NULL;
-		bool isOnlyDirXExists = prevDir != DIR.NULL && nextDir == DIR.NULL;
-		end.SetActive(isOnlyDir1Exists || isOnlyDirXExists);
+		bool isOnlyNextExists = prevDir == DIR.NULL && nextDir != DIR.NULL;
+		bool isOnlyPrevExists = prevDir != DIR.NULL && nextDir == DIR.NULL;
+		end.SetActive(isOnlyNextExists || isOnlyPrevExists);
 		straight.SetActive(isStraight);
 		bent.SetActive(isBent);
 
 		Vector3 angleVector = GetAngleVector(prevDir);
 		// An end with only a next neighbour is flipped on Y and rotated to nextDir, so the cap
 		// points toward the path from either side.
-		end.transform.localScale = new Vector3(1, isOnlyDir1Exists ? -1 : 1, 1);
+		end.transform.localScale = new Vector3(1, isOnlyNextExists ? -1 : 1, 1);
 		end.transform.localRotation = Quaternion.Euler(angleVector);
-		if (isOnlyDir1Exists)
+		if (isOnlyNextExists)
 		{
 			end.transform.localRotation = Quaternion.Euler(GetAngleVector(nextDir));
 		}
 
-		if (isOnlyDir1Exists || isOnlyDirXExists)
+		if (isOnlyNextExists || isOnlyPrevExists)
 		{
 			// The ring in/out choice depends on whether the line runs toward higher or lower cell
 			// indexes, from the one neighbour there is, as on a bent piece.
-			endRingIn.SetActive(isOnlyDir1Exists ? _nextIdx - _thisIdx > 0 : _thisIdx - _prevIdx > 0);
-			endRingOut.SetActive(isOnlyDir1Exists ? _nextIdx - _thisIdx < 0 : _thisIdx - _prevIdx < 0);
+			endRingIn.SetActive(isOnlyNextExists ? _nextIdx - _thisIdx > 0 : _thisIdx - _prevIdx > 0);
+			endRingOut.SetActive(isOnlyNextExists ? _nextIdx - _thisIdx < 0 : _thisIdx - _prevIdx < 0);
 		}
 
 		if (isBent)
@@ -201,17 +201,17 @@ public class Pipe : MonoBehaviour {
 
 		tileCollider.size = Vector3.one * 2f;
 
-		if (isStraight || isOnlyDir1Exists) {
+		if (isStraight || isOnlyNextExists) {
 			// Index difference 1 means neighbours in the same row (e.g. 5 to 6), giving a 2x1
 			// collider; any other step gives 1x2.
-			bool isColumn = Mathf.Abs(_nextIdx - _thisIdx) == 1;
-			tileCollider.size = new Vector3(isColumn ? 2 : 1, isColumn ? 1 : 2, 1);
+			bool isHorizontal = Mathf.Abs(_nextIdx - _thisIdx) == 1;
+			tileCollider.size = new Vector3(isHorizontal ? 2 : 1, isHorizontal ? 1 : 2, 1);
 		}
-		else if (isOnlyDirXExists) {
+		else if (isOnlyPrevExists) {
 			// An end with only a previous neighbour measures its axis from prevIdx instead, since
 			// nextIdx is -1.
-			bool isColumn = Mathf.Abs(_thisIdx - _prevIdx) == 1;
-			tileCollider.size = new Vector3(isColumn ? 2 : 1, isColumn ? 1 : 2, 1);
+			bool isHorizontal = Mathf.Abs(_thisIdx - _prevIdx) == 1;
+			tileCollider.size = new Vector3(isHorizontal ? 2 : 1, isHorizontal ? 1 : 2, 1);
 		}
 	}
 

@@ -71,13 +71,13 @@ public class Wall : MonoBehaviour {
     {
         get
         {
-            Tile rightDownTile = thisT.GetNear(DIR.DOWN);
-            Tile bothTile = rightDownTile == null ? null : rightDownTile.GetNear(DIR.RIGHT);
-            if (thisT.hasRightWall && rightDownTile != null && rightDownTile.hasUpWall)
+            Tile downTile = thisT.GetNear(DIR.DOWN);
+            Tile rightDownTile = downTile == null ? null : downTile.GetNear(DIR.RIGHT);
+            if (thisT.hasRightWall && downTile != null && downTile.hasUpWall)
             {
                 // No piece is drawn when the diagonal tile already shows an up corner at the same
                 // point, so a corner is not drawn twice.
-                if (bothTile != null && bothTile.hasUpWall && bothTile.wall.HasUpSnail) return false;
+                if (rightDownTile != null && rightDownTile.hasUpWall && rightDownTile.wall.HasUpSnail) return false;
                 return true;
             }
             return false;
