@@ -28,25 +28,8 @@ namespace PriveLio.Promotion
 				InitMoPub();
 			}
 		}
-		public MoPubBannerImpl(string network, bool bannerOnBottom, string unitId) {
-			this.unitId = unitId;
+		public MoPubBannerImpl(string network, bool bannerOnBottom, string unitId) : this(unitId) {
 			this.bannerOnBottom = bannerOnBottom;
-			this.networkInConfig = "mopub";
-			networkAdapterName = "mopub";
-			MoPubManager.OnSdkInitializedEvent += OnSdkInitializedEvent;
-			MoPubManager.OnAdLoadedEvent += OnAdLoadedEvent;
-			MoPubManager.OnAdFailedEvent += OnAdFailedEvent;
-			MoPubManager.OnAdClickedEvent += OnAdClickedEvent;
-			MoPubManager.OnAdExpandedEvent += OnAdExpandedEvent;
-			MoPubManager.OnAdCollapsedEvent += OnAdCollapsedEvent;
-
-			if (!MoPubAndroid.IsSdkInitialized && !MoPubManager.Initializing) {
-				MoPubManager.Initializing = true;
-				MoPubAndroid.InitializeSdk(this.unitId);
-			}
-			if (MoPubAndroid.IsSdkInitialized) {
-				InitMoPub();
-			}
 		}
 
 		public override bool IsVisibleImpl() {
